@@ -292,7 +292,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             //
             //This should be a valid and unique name
             //
-            if ((ConfigurationHelper.ValidateName(txtLoggerName.Text.Trim()) != NameValidationType.ValidName) ||
+            if ((ConfigurationHelper.ValidateName(txtLoggerName.Text.Trim()) != NameValidationType.Valid) ||
                 (!ConfigurationHelper.IsLoggerNameUnique(txtLoggerName.Text.Trim(), m_Logging)))
             {
                 ErrorHandler.ShowError(1149, DialogFormat.OK, null);

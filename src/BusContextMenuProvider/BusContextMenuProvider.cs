@@ -215,21 +215,21 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     //Distinguish between hardware, controller and system filters
                     if ((item as IBnMonitoringFilter).Parent is IBnHardware)
                     {
-                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.ModifyFilter, FilterAtLevel.Hardware);
+                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.Hardware);
                         filterSetting.ShowDialog();
                         // to avoid TreeView SelectedNode being removed
                         bReturn = true;
                     }
                     else if ((item as IBnMonitoringFilter).Parent is IBnController)
                     {
-                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.ModifyFilter, FilterAtLevel.Controller);
+                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.Controller);
                         filterSetting.ShowDialog();
                         // to avoid TreeView SelectedNode being removed
                         bReturn = true;
                     }
                     else if ((item as IBnMonitoringFilter).Parent is IBnBusConfiguration)
                     {
-                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.ModifyFilter, FilterAtLevel.System);
+                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.System);
                         filterSetting.ShowDialog();
 
                         // to avoid TreeView SelectedNode being removed

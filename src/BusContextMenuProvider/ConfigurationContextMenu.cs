@@ -100,13 +100,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 this.toolStripConfigureMonitoringSettings.Visible = false;
 
                 // Monitoring view menu entries are only avialable if the protocol is present
-                if (ConfigurationHelper.IsHwPresent(m_Configuration, ProtocolType.protocolCAN))
+                if (ConfigurationHelper.IsHwPresent(m_Configuration, ProtocolType.CAN))
                 {
                     this.toolStripConfigureMonitoringSettings.Visible = true;
                     this.toolStripSeparator.Visible = true;
                     // Add unfiltered CAN monitor entry always contains a name so it is only enabled 
                     this.toolStripAddUnfilteredCANMonitor.Visible = true;
-                    this.toolStripAddUnfilteredCANMonitor.Enabled = !m_Configuration.Monitors.Item(ProtocolType.protocolCAN).ViewVisible;
+                    this.toolStripAddUnfilteredCANMonitor.Enabled = !m_Configuration.Monitors.Item(ProtocolType.CAN).ViewVisible;
 
                     this.toolStripAddUnfilteredCANLogger.Visible = true;
                     this.seperatorForLoggers.Visible = true;
@@ -116,12 +116,12 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
 
                 // Monitoring view menu entries are only avialable if the protocol is present
-                if (ConfigurationHelper.IsHwPresent(m_Configuration, ProtocolType.protocolLIN))
+                if (ConfigurationHelper.IsHwPresent(m_Configuration, ProtocolType.LIN))
                 {
                     this.toolStripConfigureMonitoringSettings.Visible = true;
                     // Add unfiltered LIN monitor entry always contains a name so it is only enabled 
                     this.toolStripAddUnfilteredLINMonitor.Visible = true;
-                    this.toolStripAddUnfilteredLINMonitor.Enabled = !m_Configuration.Monitors.Item(ProtocolType.protocolLIN).ViewVisible;
+                    this.toolStripAddUnfilteredLINMonitor.Enabled = !m_Configuration.Monitors.Item(ProtocolType.LIN).ViewVisible;
 
                     this.toolStripAddUnfilteredLINLogger.Visible = true;
                     this.toolStripAddLINFilter.Enabled = true;
@@ -293,8 +293,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             FilterSettingDialog filterControl = new FilterSettingDialog(
                 m_Configuration,
-                DialogMode.dialogModeAddition,
-                ProtocolType.protocolCAN);
+                DialogMode.Add,
+                ProtocolType.CAN);
             filterControl.ShowDialog();
         }
 
@@ -307,8 +307,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             FilterSettingDialog filterControl = new FilterSettingDialog(
                     m_Configuration,
-                    DialogMode.dialogModeAddition,
-                    ProtocolType.protocolLIN);
+                    DialogMode.Add,
+                    ProtocolType.LIN);
             filterControl.ShowDialog();
         }
 
@@ -319,7 +319,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             Object sender,
             EventArgs e)
         {
-            IBnLogging newLogging = m_Configuration.Loggings.Add(ProtocolType.protocolCAN);
+            IBnLogging newLogging = m_Configuration.Loggings.Add(ProtocolType.CAN);
             CANLogging addLoggerControl = new CANLogging(newLogging);
             if (addLoggerControl.ShowDialog() != DialogResult.OK)
             {
@@ -334,7 +334,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             Object sender,
             EventArgs e)
         {
-            IBnLogging newLogging = m_Configuration.Loggings.Add(ProtocolType.protocolLIN);
+            IBnLogging newLogging = m_Configuration.Loggings.Add(ProtocolType.LIN);
             CANLogging addLINLoggerControl = new CANLogging(newLogging);
             if (addLINLoggerControl.ShowDialog() != DialogResult.OK)
             {
@@ -349,7 +349,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             Object sender,
             EventArgs e)
         {
-            m_Configuration.Monitors.Item(ProtocolType.protocolCAN).ViewVisible = true;
+            m_Configuration.Monitors.Item(ProtocolType.CAN).ViewVisible = true;
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             Object sender,
             EventArgs e)
         {
-            m_Configuration.Monitors.Item(ProtocolType.protocolLIN).ViewVisible = true;
+            m_Configuration.Monitors.Item(ProtocolType.LIN).ViewVisible = true;
         }
 
         /// <summary>

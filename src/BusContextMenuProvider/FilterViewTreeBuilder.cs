@@ -122,6 +122,44 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         }
 
         /// <summary>
+        /// Builds the tree for the given IBnController of a protocol; for FlexRay, its network nodes with their channels and frames
+        /// </summary>
+        public void BuildTree(IBnController controller, TreeView treeView, ProtocolType protocolType)
+        {
+            if (protocolType != ProtocolType.FLEXRAY)
+            {
+                BuildTree(controller, treeView);
+                return;
+            }
+            if (controller == null || treeView == null)
+            {
+                throw new ArgumentNullException();
+            }
+
+            InitImageList(treeView);
+            TreeNode parentNode = BuildRootNode(treeView);
+            foreach (IBnCommunicationMatrix matrix in controller.CommunicationMatrices)
+            {
+                foreach (IBnNetworkNode networkNode in matrix.NetworkNodes)
+                {
+                    TreeNode ecuNode = BuildNode(networkNode.Name + "(" + matrix.Name + ")", ImageKey.NetworkNode.ToString(), parentNode, networkNode);
+                    foreach (IBnChannel channel in networkNode.Channels)
+                    {
+                        TreeNode channelNode = BuildNode(channel.Name, ImageKey.Controller.ToString(), ecuNode, channel);
+                        foreach (object frame in channel.BusMessages)
+                        {
+                            if (frame is IBnFlexRayFrame)
+                            {
+                                BuildNode((frame as IBnFlexRayFrame).Name, ImageKey.RXTXMessage.ToString(), channelNode, frame);
+                            }
+                        }
+                    }
+                }
+            }
+            parentNode.Parent.ExpandAll();
+        }
+
+        /// <summary>
         /// Builds the tree for the given IBnMonitoringFilter
         /// </summary>
         public void BuildTree(IBnMonitoringFilter filter, TreeView treeView)

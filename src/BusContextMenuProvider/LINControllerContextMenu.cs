@@ -61,7 +61,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
 
             //Check if Monitor of request controller exists or not
-            if (m_Controller.Monitor.ViewVisible)
+            if (m_Controller.Monitors.Item(ProtocolType.LIN).ViewVisible)
                 toolStripAddUnfilteredMonitor.Enabled = false;
             else
                 toolStripAddUnfilteredMonitor.Enabled = true;
@@ -118,7 +118,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnMenuAddFilter(object sender, EventArgs e)
         {
-            FilterSettingDialog dlgAddFilter = new FilterSettingDialog(m_Controller, DialogMode.AddMode);
+            FilterSettingDialog dlgAddFilter = new FilterSettingDialog(m_Controller, DialogMode.Add);
             dlgAddFilter.ShowDialog();
         }
 
@@ -162,7 +162,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             else
             {
-                IBnLogging logging = m_Controller.Loggings.Add(ProtocolType.CAN);
+                IBnLogging logging = m_Controller.Loggings.Add(ProtocolType.LIN);
 
                 CANLogging canLogging = new CANLogging(logging);
                 DialogResult dlgResult = canLogging.ShowDialog();
@@ -184,7 +184,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             else
             {
-                m_Controller.Monitor.ViewVisible = true;
+                m_Controller.Monitors.Item(ProtocolType.LIN).ViewVisible = true;
             }
 
         }

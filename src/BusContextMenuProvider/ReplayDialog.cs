@@ -48,7 +48,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private System.Windows.Forms.TextBox txtReplayName;
         private System.Windows.Forms.Label lblReplayName;
 
-        private torneTec.BusNavigator.BusConfigurationDocument.DialogMode m_dialogMode = DialogMode.New;
+        private torneTec.BusNavigator.BusConfigurationDocument.DialogMode m_dialogMode = DialogMode.Add;
         private IBnReplay m_ReplaySettings = null;
         private bool m_bIsReplaySettingsModified = false;
         #endregion constants
@@ -275,7 +275,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             // We have an empty file path for Replay, assuming we are adding new Replay, else we are editing replay.
             if( !String.IsNullOrEmpty( replaySettings.FilePath ) )
             {
-                m_dialogMode = DialogMode.EditReplay;
+                m_dialogMode = DialogMode.Edit;
                 ( replaySettings as IReplayInternal ).IsEditing = true;
             }
 
@@ -352,9 +352,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 // set ReplaySettings caption as ControllerName + Space + Colon + Space + AddReplay.
                 // This is the caption if new Replay is added.
-                if (m_dialogMode == DialogMode.New)
+                if (m_dialogMode == DialogMode.Add)
                     this.Text = ((IBnController)(m_ReplaySettings.Parent)).Name + Colon + AddReplay;
-                else if (m_dialogMode == DialogMode.EditReplay)
+                else if (m_dialogMode == DialogMode.Edit)
                     this.Text = (m_ReplaySettings as IReplayInternal).Name + Colon + EditReplay;
             }
         }      
@@ -376,7 +376,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 DialogResult = DialogResult.OK;
             }
 
-            if (m_dialogMode == DialogMode.EditReplay) 
+            if (m_dialogMode == DialogMode.Edit) 
                 ConfigurationHelper.ConfigurationUpdated(m_ReplaySettings);
         }
 
@@ -420,7 +420,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             finally
             {
                 // exiting Edit Mode
-                if (m_dialogMode == DialogMode.EditReplay)
+                if (m_dialogMode == DialogMode.Edit)
                     ((m_ReplaySettings) as IReplayInternal).IsEditing = false;
 
                 Cursor = prevCursor;
@@ -515,7 +515,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             try
             {
-                if( torneTec.BusNavigator.BusConfigurationDocument.ConfigurationHelper.ValidateName(txtReplayName.Text.Trim()) != torneTec.BusNavigator.BusConfigurationDocument.NameValidationType.ValidName ||
+                if( torneTec.BusNavigator.BusConfigurationDocument.ConfigurationHelper.ValidateName(txtReplayName.Text.Trim()) != torneTec.BusNavigator.BusConfigurationDocument.NameValidationType.Valid ||
                     ConfigurationHelper.IsReplayNameUnique( txtReplayName.Text.Trim(), m_ReplaySettings ) )
                 {
                     ErrorHandler.ShowError( (int)BusContextMenuErrorCodes.ErrorInvalidReplayNameSpecified, DialogFormat.MessageBoxOkCancel);

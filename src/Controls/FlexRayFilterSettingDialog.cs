@@ -541,7 +541,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private bool ValidateForm()
         {
-            if (BusConfigurationDocument.ConfigurationHelper.ValidateName(txtFilterName.Text.Trim()) != BusConfigurationDocument.NameValidationType.OK ||
+            if (BusConfigurationDocument.ConfigurationHelper.ValidateName(txtFilterName.Text.Trim()) != BusConfigurationDocument.NameValidationType.Valid ||
                         BusConfigurationDocument.ConfigurationHelper.IsFilterNameAlreadyPresent(Filter, txtFilterName.Text.Trim(), MonitoringFilters, m_DialogMode))
             {
                 BusNavigatorCommonTypes.BusNavigatorServiceProvider.GetService<BusNavigatorCommonTypes.Services.IErrorMessageService>().ShowError((int)BusNavigatorCommonTypes.Services.CommonError.FilterNameAlreadyExist, Internal.DialogFormat.Ok);
@@ -839,7 +839,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private Automation.Direction GetFilterDirection(int rowIndex)
         {
             string strDirection = string.Empty;
-            Automation.Direction eDirection = Automation.Direction.Rx;
+            Automation.Direction eDirection = Automation.Direction.RX;
             if (dgvFilterSettings.Rows.Count >= rowIndex)
             {
                 DataGridViewRow dgRow = dgvFilterSettings.Rows[rowIndex];
@@ -849,17 +849,17 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
                 strDirection = Convert.ToString(dgRow.Cells[3].EditedFormattedValue);
             }
-            if (strDirection == Automation.Direction.Tx.ToString())
+            if (strDirection == Automation.Direction.TX.ToString())
             {
-                eDirection = Automation.Direction.Tx;
+                eDirection = Automation.Direction.TX;
             }
             else if (string.Compare(strDirection, "RX/TX", true) == 0)
             {
-                eDirection = Automation.Direction.RxTx;
+                eDirection = Automation.Direction.RXTX;
             }
             else
             {
-                eDirection = Automation.Direction.Rx;
+                eDirection = Automation.Direction.RX;
             }
             return eDirection;
         }

@@ -324,7 +324,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             foreach (IBnMessage bnMessage in m_Messages)
             {
-                if (bnMessage.Direction == Direction.RX || bnMessage.Direction == Direction.TXRX)
+                if (bnMessage.Direction == Direction.RX || bnMessage.Direction == Direction.RXTX)
                 {
                     if ((bnMessage is IBnCANMessage && (bnMessage as IBnCANMessage).Active))
                     {
@@ -365,7 +365,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             foreach (IBnMessage bnMessage in m_Messages)
             {
-                if (bnMessage.Direction == Direction.TX || bnMessage.Direction == Direction.TXRX)
+                if (bnMessage.Direction == Direction.TX || bnMessage.Direction == Direction.RXTX)
                 {
                     if ((bnMessage is IBnCANMessage && (bnMessage as IBnCANMessage).Active))
                     {

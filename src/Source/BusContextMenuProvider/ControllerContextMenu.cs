@@ -173,13 +173,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IControllerInternal iController = m_Controller as IControllerInternal;
             if (iController != null)
             {
-                toolStripShowAllMsgs.Checked = (iController.VisualizationFilter == VisualizationFilter.AllMessage);
-                toolStripShowTXMsgs.Checked = (iController.VisualizationFilter == VisualizationFilter.FilterTxMsgs);
-                toolStripShowRXMsgs.Checked = (iController.VisualizationFilter == VisualizationFilter.FilterRxMsgs);
+                toolStripShowAllMsgs.Checked = (iController.VisualizationFilter == VisualizationFilter.All);
+                toolStripShowTXMsgs.Checked = (iController.VisualizationFilter == VisualizationFilter.TX);
+                toolStripShowRXMsgs.Checked = (iController.VisualizationFilter == VisualizationFilter.RX);
             }
 
             //Do not dispaly the entry in the context menu now, when the unfiltered monitor is visible already.
-            this.toolStripAddUnfilteredMonitor.Enabled = !m_Controller.Monitor.ViewVisible;
+            this.toolStripAddUnfilteredMonitor.Enabled = !m_Controller.Monitors.Item(ProtocolType.CAN).ViewVisible;
 
             //Filter independent of the currently selected controller object 
             if (m_Controller.MonitoringFilters != null && m_Controller.MonitoringFilters is IMonitoringFiltersInternal)
@@ -238,7 +238,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnMenuAddFilter(object sender, EventArgs e)
         {
-            FilterSettingDialog filterSetting = new FilterSettingDialog(m_Controller, DialogMode.AddFilter);
+            FilterSettingDialog filterSetting = new FilterSettingDialog(m_Controller, DialogMode.Add);
             filterSetting.ShowDialog();
         }
 
@@ -259,7 +259,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IControllerInternal iController = m_Controller as IControllerInternal;
             if (iController != null)
             {
-                iController.VisualizationFilter = VisualizationFilter.AllMessage;
+                iController.VisualizationFilter = VisualizationFilter.All;
             }
         }
 
@@ -268,7 +268,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IControllerInternal iController = m_Controller as IControllerInternal;
             if (iController != null)
             {
-                iController.VisualizationFilter = VisualizationFilter.FilterTxMsgs;
+                iController.VisualizationFilter = VisualizationFilter.TX;
             }
         }
 
@@ -277,7 +277,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IControllerInternal iController = m_Controller as IControllerInternal;
             if (iController != null)
             {
-                iController.VisualizationFilter = VisualizationFilter.FilterRxMsgs;
+                iController.VisualizationFilter = VisualizationFilter.RX;
             }
         }
 
@@ -298,7 +298,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private void OnMenuAddUnfilteredMonitorClick(object sender, EventArgs e)
         {
             //The monitor property is always valid
-            m_Controller.Monitor.ViewVisible = true;
+            m_Controller.Monitors.Item(ProtocolType.CAN).ViewVisible = true;
         }
 
         private void OnAddDatabse(object sender, EventArgs e)

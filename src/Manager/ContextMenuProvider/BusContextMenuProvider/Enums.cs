@@ -70,4 +70,14 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         ReplayIntervalBlank = 29,
         ReplayIntervalValueLimit = 30,
     }
+
+    /// <summary>
+    /// Codes of the plug-in's own messages.
+    /// </summary>
+    public enum BusContextMenuErrorCodes
+    {
+        ErrorInvalidReplayNameSpecified = 1160,
+        ErrorInvalidReplayLogFileSpecified = 1161,
+        ErrorInvalidReplayPassValueSpecified = 1162
+    }
 }

@@ -2,8 +2,6 @@ using torneTec.BusNavigator.Automation.Internal;
 
 namespace torneTec.BusNavigator.BusContextMenuProvider
 {
-    // Enumeration for type of the filter node (either Message Node or Error Node, Signals cannot be selected for filtering).
-    public enum FilterNodeType { Message, Error };
 
     public class Utilities
     {

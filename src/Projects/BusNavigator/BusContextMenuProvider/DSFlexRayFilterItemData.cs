@@ -13,9 +13,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             this.SlotIdMax = 0;
             this.BaseCycle = 0;
             this.CycleRepetition = 0;
-            this.Channel = FlexRayChannelType.CH_AB;
+            this.Channel = FlexRayChannelType.AB;
             this.FilterType = FilterConditionType.Both;
-            this.FilterDirection = Direction.INCOMING;
+            this.FilterDirection = Direction.RX;
             this.FilterMode = FilterConditionBehavior.Record;
             this.IsFilterItemDirty = false;
             this.NullFrame = TriState.Invalid;

@@ -57,9 +57,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IControllerInternal internalController = m_Controller as IControllerInternal;
             if (internalController != null)
             {
-                toolStripShowAllMsgs.Checked = internalController.VisualizationFilter == VisualizationFilter.None;
-                toolStripShowTXMsgs.Checked = internalController.VisualizationFilter == VisualizationFilter.OnlyTransmittedMessages;
-                toolStripShowRXMsgs.Checked = internalController.VisualizationFilter == VisualizationFilter.OnlyReceivedMessages;
+                toolStripShowAllMsgs.Checked = internalController.VisualizationFilter == VisualizationFilter.All;
+                toolStripShowTXMsgs.Checked = internalController.VisualizationFilter == VisualizationFilter.TX;
+                toolStripShowRXMsgs.Checked = internalController.VisualizationFilter == VisualizationFilter.RX;
             }
 
             toolStripAddUnfilteredMonitor.Enabled = (m_Controller.Monitors.Count == 0);
@@ -69,7 +69,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             ArrayList toDeleteFilterList = new ArrayList();
 
-            foreach (IBnMonitoringFilter filter in m_Controller.Filters)
+            foreach (IBnMonitoringFilter filter in m_Controller.MonitoringFilters)
             {
                 toDeleteFilterList.Add(filter);
             }
@@ -79,13 +79,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 DialogResultCode code = BusNavigatorServiceProvider.
                     GetService<IErrorMessageService>().ShowWarning(Convert.ToInt32
-                    (CommonError.ARE_YOU_SURE_TO_DELETE_ALL_FILTERS), DialogFormat.YesNo);
+                    (BusNavigatorCommonTypes.Services.CommonError.ARE_YOU_SURE_TO_DELETE_ALL_FILTERS), DialogFormat.YesNo);
 
-                if (DialogResultCode.YES == code)
+                if (DialogResultCode.Yes == code)
                 {
                     for (int i = 0; i < toDeleteFilterList.Count; i++)
                     {
-                        m_Controller.Filters.Remove((IBnMonitoringFilter)toDeleteFilterList[i]);
+                        m_Controller.MonitoringFilters.Remove((IBnMonitoringFilter)toDeleteFilterList[i]);
                     }
                 }
             }
@@ -109,7 +109,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
 
                 // FlexRay
-                FlexRayFilterSettingDialog filterDialog = new FlexRayFilterSettingDialog(m_Controller, ProtocolType.FLEXRAY, DialogMode.Insert, out showGui);
+                FlexRayFilterSettingDialog filterDialog = new FlexRayFilterSettingDialog(m_Controller, ProtocolType.FLEXRAY, DialogMode.Add, out showGui);
                 if (showGui)
                     filterDialog.ShowDialog();
             }
@@ -120,7 +120,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IControllerInternal controllerInternal = m_Controller as IControllerInternal;
             if (controllerInternal != null)
             {
-                controllerInternal.VisualizationFilter = VisualizationFilter.None;
+                controllerInternal.VisualizationFilter = VisualizationFilter.All;
             }
         }
         private void OnMenuShowOnlyTXMessages(object sender, EventArgs e)
@@ -128,7 +128,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IControllerInternal controllerInternal = m_Controller as IControllerInternal;
             if (controllerInternal != null)
             {
-                controllerInternal.VisualizationFilter = VisualizationFilter.OnlyTransmittedMessages;
+                controllerInternal.VisualizationFilter = VisualizationFilter.TX;
             }
         }
         private void OnMenuShowOnlyRXMessages(object sender, EventArgs e)
@@ -136,7 +136,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IControllerInternal controllerInternal = m_Controller as IControllerInternal;
             if (controllerInternal != null)
             {
-                controllerInternal.VisualizationFilter = VisualizationFilter.OnlyReceivedMessages;
+                controllerInternal.VisualizationFilter = VisualizationFilter.RX;
             }
         }
 

@@ -312,7 +312,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             // Assigns this form title to a String Variable and its concatenated with bus configuration name
             this.Text = (m_Configuration as IBusConfigurationInternal).SystemName + " : Configure Monitoring Settings";
 
-            m_CANRTMonitoringOption = m_Configuration.RTMonitoringOptionsList.Item(ProtocolType.ProtocolTypeCAN);
+            m_CANRTMonitoringOption = m_Configuration.RTMonitoringOptionsList.Item(ProtocolType.CAN);
             if (null == m_CANRTMonitoringOption)
             {
                 if (tabControlMonitoringSettings.Contains(canMonitoringSettingsTab))
@@ -321,7 +321,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     canMonitoringSettingsTab.Hide();
                 }
             }
-            m_LINRTMonitoringOption = m_Configuration.RTMonitoringOptionsList.Item(ProtocolType.ProtocolTypeLIN);
+            m_LINRTMonitoringOption = m_Configuration.RTMonitoringOptionsList.Item(ProtocolType.LIN);
             if (null == m_LINRTMonitoringOption)
             {
                 if (tabControlMonitoringSettings.Contains(linMonitoringSettingsTab))
@@ -366,7 +366,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     m_CANRingBufferType = RingBufferType.bRingBufferTypeTime;
                     rdbtnCANTimeBuffer.Checked = true;
                 }
-                ConfigureSpin(m_CANRingBufferType, true, ProtocolType.ProtocolTypeCAN);
+                ConfigureSpin(m_CANRingBufferType, true, ProtocolType.CAN);
             }
         }
 
@@ -394,7 +394,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     m_LINRingBufferType = RingBufferType.bRingBufferTypeTime;
                     rdbtnLINTimeBuffer.Checked = true;
                 }
-                ConfigureSpin(m_LINRingBufferType, true, ProtocolType.ProtocolTypeLIN);
+                ConfigureSpin(m_LINRingBufferType, true, ProtocolType.LIN);
             }
         }
 
@@ -411,7 +411,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 if (value != this.m_CANRingBufferType)
                 {
                     this.m_CANRingBufferType = value;
-                    ConfigureSpin(this.m_CANRingBufferType, true, ProtocolType.ProtocolTypeCAN);
+                    ConfigureSpin(this.m_CANRingBufferType, true, ProtocolType.CAN);
                 }
             }
         }
@@ -429,7 +429,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 if (value != this.m_LINRingBufferType)
                 {
                     this.m_LINRingBufferType = value;
-                    ConfigureSpin(this.m_LINRingBufferType, true, ProtocolType.ProtocolTypeLIN);
+                    ConfigureSpin(this.m_LINRingBufferType, true, ProtocolType.LIN);
                 }
             }
         }
@@ -444,7 +444,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// if in ring buffer record size is selected then the range can be from 200 to 50000
         private void ConfigureSpin(RingBufferType ringBufferType, bool restorePrevoiusValue, ProtocolType protocolType)
         {
-            if ((protocolType == ProtocolType.ProtocolTypeCAN) && (null != m_CANRTMonitoringOption))
+            if ((protocolType == ProtocolType.CAN) && (null != m_CANRTMonitoringOption))
             {
                 if (ringBufferType == RingBufferType.bRingBufferTypeSize)
                 {
@@ -491,7 +491,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     lblBufferErrMessage.Text = TimeBufferMessageText;
                 }
             }
-            else if ((protocolType == ProtocolType.ProtocolTypeLIN) && (null != m_LINRTMonitoringOption))
+            else if ((protocolType == ProtocolType.LIN) && (null != m_LINRTMonitoringOption))
             {
                 if (ringBufferType == RingBufferType.bRingBufferTypeSize)
                 {
@@ -650,7 +650,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 decimal currentValue = decimal.Parse(this.spinValueLIN.Text, System.Globalization.NumberFormatInfo.InvariantInfo);
                 if (spinValueLIN.Minimum > currentValue || spinValueLIN.Maximum < currentValue)
                 {
-                    ConfigureSpin(this.m_LINRingBufferType, false, ProtocolType.ProtocolTypeLIN);
+                    ConfigureSpin(this.m_LINRingBufferType, false, ProtocolType.LIN);
                 }
             }
             catch
@@ -672,7 +672,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 decimal currentValue = decimal.Parse(this.spinValueCAN.Text, System.Globalization.NumberFormatInfo.InvariantInfo);
                 if (spinValueCAN.Minimum > currentValue || spinValueCAN.Maximum < currentValue)
                 {
-                    ConfigureSpin(this.m_CANRingBufferType, false, ProtocolType.ProtocolTypeCAN);
+                    ConfigureSpin(this.m_CANRingBufferType, false, ProtocolType.CAN);
                 }
             }
             catch

@@ -32,7 +32,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private IBnMonitoringFilters m_MonitoringFilters = null;
         private IBnMonitoringFilter m_monitorFilter = null;
         private FilterAtLevel m_FilterLevel = FilterAtLevel.Controller;
-        private DialogMode m_DialogMode = DialogMode.Create;
+        private DialogMode m_DialogMode = DialogMode.Add;
         private int m_DroppedRowIndex = 0;
         private int m_CurrentGridRowFilled = 0;
         private IBnFilterConditions m_OldFilterConditions = null;
@@ -60,7 +60,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             treeBuilder.BuildTree(controller, treeFilterView);
             m_MonitoringFilters = controller.MonitoringFilters;
             m_FilterLevel = FilterAtLevel.Controller;
-            if (m_DialogMode == DialogMode.Create)
+            if (m_DialogMode == DialogMode.Add)
             {
                 m_monitorFilter = m_MonitoringFilters.Add((controller.Parent as IHardwareInternal).HardwareType);
                 dgvFilterSettings.Columns[Controller.Index].Visible = false;
@@ -93,7 +93,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             FilterViewTreeBuilder treeBuilder = new FilterViewTreeBuilder();
             treeBuilder.BuildTree(hardware, treeFilterView);
             m_DialogMode = dialogMode;
-            if (m_DialogMode == DialogMode.Create)
+            if (m_DialogMode == DialogMode.Add)
             {
                 m_monitorFilter = m_MonitoringFilters.Add((hardware as IHardwareInternal).HardwareType);
                 dgvFilterSettings.Columns[Controller.Index].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
@@ -115,7 +115,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             m_MonitoringFilters = configuration.MonitoringFilters;
             m_DialogMode = dialogMode;
             m_FilterLevel = FilterAtLevel.System;
-            if (m_DialogMode == DialogMode.Create)
+            if (m_DialogMode == DialogMode.Add)
             {
                 m_monitorFilter = m_MonitoringFilters.Add(protocolType);
                 dgvFilterSettings.Columns[Controller.Index].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
@@ -124,6 +124,24 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             treeBuilder.BuildTree(configuration, treeFilterView, protocolType);
             txtFilterName.Text = m_monitorFilter.Name;
             SetFormTitle((configuration as IBusConfigurationInternal).SystemName,string.Format(AddFilter, protocolType.ToString()));
+        }
+
+        /// <summary>
+        /// Constructor for editing a filter at its level
+        /// </summary>
+        /// <param name="filter">Monitoring filter to edit</param>
+        /// <param name="dialogMode">Dialog Mode</param>
+        /// <param name="filterLevel">Level of the filter</param>
+        public FilterSettingDialog(IBnMonitoringFilter filter, DialogMode dialogMode, FilterAtLevel filterLevel)
+        {
+            InitializeComponent();
+            m_DialogMode = dialogMode;
+            m_FilterLevel = filterLevel;
+            LoadInitalParams();
+            m_monitorFilter = filter;
+            m_OldFilterConditions = filter.FilterConditions;
+            AssginFilterDetailsOnEdit(filter);
+            ReCreateFilterWindow(filter);
         }
 
         /// <summary>
@@ -225,7 +243,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// <param name="e">e</param>
         private void OnbtnCancelClick(object sender, System.EventArgs e)
         {
-            if (DialogMode.Create == m_DialogMode)
+            if (DialogMode.Add == m_DialogMode)
             {
                 m_MonitoringFilters.Remove(m_monitorFilter);
                 if (null != m_monitorFilter)
@@ -324,7 +342,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                             ErrorHandler.Show(Convert.ToInt32(CommonError.UNEXPECTED_ERROR), Severity.Error, DialogFormat.OK, null);
                         }
                     }
-                    if (DialogMode.Create == m_DialogMode)
+                    if (DialogMode.Add == m_DialogMode)
                     {
                         AddMonitorFilter();
                     }
@@ -819,7 +837,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private Direction GetFilterDirection(int rowIndex)
         {
             string filterDirection = string.Empty;
-            Direction direction = Direction.Tx;
+            Direction direction = Direction.TX;
             if (dgvFilterSettings.Rows.Count >= (rowIndex))
             {
                 DataGridViewRow dgrow = dgvFilterSettings.Rows[rowIndex];
@@ -829,19 +847,19 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
                 filterDirection = Convert.ToString(dgrow.Cells[ColDirection.Index].EditedFormattedValue);
             }
-            if (filterDirection == Direction.Rx.ToString())
+            if (filterDirection == Direction.RX.ToString())
             {
-                direction = Direction.Rx;
+                direction = Direction.RX;
             }
             else
             {
                 if (string.Compare(filterDirection, "RX/TX", true) == 0)
                 {
-                    direction = Direction.RxTx;
+                    direction = Direction.RXTX;
                 }
                 else
                 {
-                    direction = Direction.Tx;
+                    direction = Direction.TX;
                 }
             }
             return direction;
@@ -1223,13 +1241,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             string dir = string.Empty;
             switch (direction)
             {
-                case Direction.Rx:
+                case Direction.RX:
                     dir = "RX";
                     break;
-                case Direction.Tx:
+                case Direction.TX:
                     dir = "TX";
                     break;
-                case Direction.RxTx:
+                case Direction.RXTX:
                     dir = "RX/TX";
                     break;
                 default:

@@ -239,11 +239,11 @@ public class MonitorConfigureMonitoringSettings : Form
     {
         if (this.rdbtnRecordSizeBuffer.Checked)
         {
-            this.RingBufferType = RingBufferType.BufferedByRecords;
+            this.RingBufferType = RingBufferType.bRingBufferTypeSize;
         }
         else if (this.rdbtnTimeBuffer.Checked)
         {
-            this.RingBufferType = RingBufferType.BufferedByTime;
+            this.RingBufferType = RingBufferType.bRingBufferTypeTime;
         }
     }
 
@@ -299,7 +299,7 @@ public class MonitorConfigureMonitoringSettings : Form
             this.rdbtnContinuousBufferMode.Checked = true;
         }
 
-        if (this.m_RingBufferType == RingBufferType.BufferedByRecords)
+        if (this.m_RingBufferType == RingBufferType.bRingBufferTypeSize)
         {
             this.rdbtnRecordSizeBuffer.Checked = true;
             this.rdbtnTimeBuffer.Checked = false;
@@ -319,7 +319,7 @@ public class MonitorConfigureMonitoringSettings : Form
     /// </summary>
     private void ConfigureSpin(RingBufferType ringBufferType, bool restorePrevoiusValue)
     {
-        if (ringBufferType == RingBufferType.BufferedByRecords)
+        if (ringBufferType == RingBufferType.bRingBufferTypeSize)
         {
             if (restorePrevoiusValue)
             {
@@ -361,14 +361,14 @@ public class MonitorConfigureMonitoringSettings : Form
     /// </summary>
     private void SetValues(RingBufferType ringBufferType)
     {
-        if (ringBufferType == RingBufferType.BufferedByRecords)
+        if (ringBufferType == RingBufferType.bRingBufferTypeSize)
         {
-            this.m_MonitorConfigSettings.RingBufferType = RingBufferType.BufferedByRecords;
+            this.m_MonitorConfigSettings.RingBufferType = RingBufferType.bRingBufferTypeSize;
             this.m_MonitorConfigSettings.RingBufferSize = this.spinValue.CurrentValue;
         }
-        else if (ringBufferType == RingBufferType.BufferedByTime)
+        else if (ringBufferType == RingBufferType.bRingBufferTypeTime)
         {
-            this.m_MonitorConfigSettings.RingBufferType = RingBufferType.BufferedByTime;
+            this.m_MonitorConfigSettings.RingBufferType = RingBufferType.bRingBufferTypeTime;
             this.m_MonitorConfigSettings.RingBufferTime = this.spinValue.CurrentValue;
         }
     }
@@ -383,12 +383,12 @@ public class MonitorConfigureMonitoringSettings : Form
         {
             if (this.rdbtnRecordSizeBuffer.Checked)
             {
-                this.m_MonitorConfigSettings.RingBufferType = RingBufferType.BufferedByRecords;
+                this.m_MonitorConfigSettings.RingBufferType = RingBufferType.bRingBufferTypeSize;
                 this.m_MonitorConfigSettings.RingBufferSize = this.spinValue.CurrentValue;
             }
             else if (this.rdbtnTimeBuffer.Checked)
             {
-                this.m_MonitorConfigSettings.RingBufferType = RingBufferType.BufferedByTime;
+                this.m_MonitorConfigSettings.RingBufferType = RingBufferType.bRingBufferTypeTime;
                 this.m_MonitorConfigSettings.RingBufferTime = this.spinValue.CurrentValue;
             }
 

@@ -116,22 +116,22 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IMessageInternal msg = m_Message as IMessageInternal;
             if (msg != null)
             {
-                if (m_Message.Direction == Direction.Tx || m_Message.Direction == Direction.TxAndRx)
+                if (m_Message.Direction == Direction.TX || m_Message.Direction == Direction.RXTX)
                 {
                     toolStripOpenRXLayout.Enabled = true;
                     toolStripCloseRXLayout.Enabled = busConfiguration.LayoutGenerator.IsRXViewVisible(m_Message);
                 }
-                else if (m_Message.Direction != Direction.Rx)
+                else if (m_Message.Direction != Direction.RX)
                 {
                     toolStripOpenRXLayout.Enabled = true;
                     toolStripCloseRXLayout.Enabled = busConfiguration.LayoutGenerator.IsRXViewVisible(m_Message);
                 }
-                if (m_Message.Direction == Direction.Rx || m_Message.Direction == Direction.TxAndRx)
+                if (m_Message.Direction == Direction.RX || m_Message.Direction == Direction.RXTX)
                 {
                     toolStripOpenTXLayout.Enabled = true;
                     toolStripCloseTXLayout.Enabled = busConfiguration.LayoutGenerator.IsTXViewVisible(m_Message);
                 }
-                else if (m_Message.Direction != Direction.Tx)
+                else if (m_Message.Direction != Direction.TX)
                 {
                     toolStripOpenTXLayout.Enabled = true;
                     toolStripCloseTXLayout.Enabled = busConfiguration.LayoutGenerator.IsTXViewVisible(m_Message);

@@ -74,7 +74,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         }
         private void OnMenuAddFilter(object sender, EventArgs e)
         {
-            FilterSettingDialog filterDialog = new FilterSettingDialog(this.m_Hardware, BusConfigurationDocument.DialogMode.Create);
+            FilterSettingDialog filterDialog = new FilterSettingDialog(this.m_Hardware, BusConfigurationDocument.DialogMode.Add);
             filterDialog.ShowDialog();
         }
         private void OnMenuAddUnfilterdLoggerClick(object sender, EventArgs e)
