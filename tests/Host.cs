@@ -23,7 +23,11 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         public readonly Hardware CanHw, LinHw, FlxHw;
         public readonly Controller CanCtrl, LinCtrl, FlxCtrl;
         public readonly CommunicationMatrix CanDb, LinDb, FlxDb;
-        public readonly BusConfigurationDocument.Message CanRx, CanTx, LinRx, LinTx;
+        public readonly BusConfigurationDocument.Message CanRx, CanTx, LinRx, LinTx, Dynamic;
+        public readonly CommunicationMatrix Uddb;
+        public readonly Gateway Gateway;
+        public readonly Logging Logging;
+        public readonly Replay Replay;
 
         public Host()
         {
@@ -45,6 +49,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
             LinRx = linMessages.Add("LinRx", 0x10, Direction.RX, MessageType.Event);
             LinTx = linMessages.Add("LinTx", 0x11, Direction.TX, MessageType.Event);
             FlxDb.NetworkNodes.Add("FlxEcu").Channels.Add("ChA").BusMessages.Add("Frame1", 5, Direction.TX, MessageType.Event);
+            Uddb = CanCtrl.CommunicationMatrices.Add("Uddb", DataBaseType.UNSUPPORTED_DATABASE);
+            Dynamic = Uddb.NetworkNodes.Add("UddbEcu").Channels.Add("UddbCh").BusMessages.Add("Dyn", 0x300, Direction.TX, MessageType.Dynamic);
+            Gateway = new Gateway("GW", CanCtrl, CanHw.Controllers.Add("CAN_2"));
+            Config.Gateways.Add(Gateway);
+            Logging = (Logging)Config.Loggings.Add(ProtocolType.CAN);
+            Replay = new Replay { Name = "Replay_1" };
+            CanCtrl.Replays.Add(Replay);
         }
 
         /// <summary>Right-clicks an item as BusNavigator does and returns its menu.</summary>
