@@ -70,6 +70,7 @@ namespace torneTec.BusNavigator.Example
                 Add(root.Nodes, gateway.Name, gateway);
             m_Tree.Sort();
             m_Tree.ExpandAll();
+            m_Tree.Nodes[0].EnsureVisible();
             m_Tree.EndUpdate();
         }
 

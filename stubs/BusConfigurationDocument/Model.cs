@@ -358,7 +358,8 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
             set => m_TXViewVisible = value && LayoutGenerator.CanOpen(this);
         }
 
-        public string ToString(string format) => ID.ToString(format);
+        /// <summary>The message as BusNavigator shows it ("d": name and identifier).</summary>
+        public string ToString(string format) => format == "d" ? Name + " [0x" + ID.ToString("X") + "]" : ID.ToString(format);
     }
 
     public class CANMessage : Message, IBnCANMessage
