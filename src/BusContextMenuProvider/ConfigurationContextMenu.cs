@@ -131,7 +131,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
             }
 
-            if (this.toolStripConfigureMonitoringSettings.Visible)
+            if (this.toolStripConfigureMonitoringSettings.Available)
             {
                 this.toolStripConfigureMonitoringSettings.Enabled = this.GetConfigMonitoringSettingsMenuEnableState();
             }
