@@ -516,7 +516,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             try
             {
                 if( torneTec.BusNavigator.BusConfigurationDocument.ConfigurationHelper.ValidateName(txtReplayName.Text.Trim()) != torneTec.BusNavigator.BusConfigurationDocument.NameValidationType.Valid ||
-                    ConfigurationHelper.IsReplayNameUnique( txtReplayName.Text.Trim(), m_ReplaySettings ) )
+                    !ConfigurationHelper.IsReplayNameUnique( txtReplayName.Text.Trim(), m_ReplaySettings ) )
                 {
                     ErrorHandler.ShowError( (int)BusContextMenuErrorCodes.ErrorInvalidReplayNameSpecified, DialogFormat.MessageBoxOkCancel);
                     SetFocus( txtReplayName );
