@@ -183,6 +183,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 newFilterItems[index].IdentifierRangeFrom = dsi.IdentifierRangeFrom;
                 newFilterItems[index].IdentifierRangeTo = dsi.IdentifierRangeTo;
                 newFilterItems[index].FilterPriority = dsi.FilterPriority;
+                newFilterItems[index].IsFilterItemDirty = dsi.IsFilterItemDirty;
                 newFilterItems[index].CANUniqueID = dsi.CANUniqueID;
                 newFilterItems[index].ControllerName = dsi.ControllerName;
                 index++;
