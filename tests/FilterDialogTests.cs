@@ -79,7 +79,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 IBnMessage message = lin ? host.LinRx : host.CanRx;
                 IBnNetworkNode ecu = ConfigurationHelper.GetParent<IBnNetworkNode>(message);
                 string title = null;
-                int created = -1;
+                int before = filters.Count, created = -1;
                 bool closed = false;
                 Host.OnDialog<FilterSettingDialog>(f =>
                 {
@@ -99,9 +99,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 host.Click(item, menuItem);
 
                 Assert.StartsWith((item is IBnBusConfiguration ? "Config" : ((BnObject)item).Name) + " : Add", title);
-                Assert.Equal(1, created);
+                Assert.Equal(before + 1, created);
                 Assert.True(closed);
-                IBnMonitoringFilter filter = filters.Item(0);
+                IBnMonitoringFilter filter = filters.Item(before);
                 Assert.Equal("F1", filter.Name);
                 Assert.Equal(new[] { $"Message {message.Name} RX Block", $"Node {ecu.Name} RXTX Pass", "Range 10-20 TX Pass" }, Conditions(filter));
                 Assert.Empty(host.Messages);
@@ -297,7 +297,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
 
                 Assert.True(open);
                 Assert.Equal(error, errorText);
-                IBnMonitoringFilter added = host.Config.MonitoringFilters.Item(0);
+                IBnMonitoringFilter added = host.Config.MonitoringFilters.Item(1);
                 Assert.Equal("", added.Name);
                 Assert.Empty(Conditions(added));
             }

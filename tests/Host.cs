@@ -6,56 +6,24 @@ using System.Windows.Forms;
 using torneTec.BusNavigator.Automation;
 using torneTec.BusNavigator.BusConfigurationDocument;
 using torneTec.BusNavigator.Internal;
+using torneTec.BusNavigator.Example;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
 {
-    /// <summary>Plays BusNavigator's part in the tests: a sample configuration, right-clicks and answers to dialogs.</summary>
-    internal class Host : IDisposable
+    /// <summary>Plays BusNavigator's part in the tests: the example's sample configuration, right-clicks and answers to dialogs.</summary>
+    internal class Host : SampleConfiguration, IDisposable
     {
         public readonly BusContextMenuProvider Provider = new BusContextMenuProvider();
         public readonly Container Components = new Container();
         public readonly List<ErrorMessage> Messages = new List<ErrorMessage>();
         public DialogResultCode Answer = DialogResultCode.Yes;
-        public readonly BusConfiguration Config = new BusConfiguration("Config") { SystemType = SystemType.PADAC };
-        public readonly Hardware CanHw, LinHw, FlxHw;
-        public readonly Controller CanCtrl, LinCtrl, FlxCtrl;
-        public readonly CommunicationMatrix CanDb, LinDb, FlxDb;
-        public readonly BusConfigurationDocument.Message CanRx, CanTx, LinRx, LinTx, Dynamic;
-        public readonly CommunicationMatrix Uddb;
-        public readonly Gateway Gateway;
-        public readonly Logging Logging;
-        public readonly Replay Replay;
 
         public Host()
         {
             ErrorHandler.Hook = m => { Messages.Add(m); return Answer; };
-            Processor master = (Processor)Config.MasterProcessor;
-            CanHw = master.AddHardware(BusType.CAN, "CAN_HW");
-            LinHw = master.AddHardware(BusType.LIN, "LIN_HW");
-            FlxHw = master.AddHardware(BusType.FLEXRAY, "FLX_HW");
-            CanCtrl = CanHw.Controllers.Add("CAN_1");
-            LinCtrl = LinHw.Controllers.Add("LIN_1");
-            FlxCtrl = FlxHw.Controllers.Add("FLX_1");
-            CanDb = CanCtrl.CommunicationMatrices.Add("CanDb", DataBaseType.DBC);
-            LinDb = LinCtrl.CommunicationMatrices.Add("LinDb", DataBaseType.LDF);
-            FlxDb = FlxCtrl.CommunicationMatrices.Add("FlxDb", DataBaseType.FIBEX);
-            Messages canMessages = CanDb.NetworkNodes.Add("CanEcu").Channels.Add("CanCh").BusMessages;
-            CanRx = canMessages.Add("CanRx", 0x100, Direction.RX, MessageType.Event);
-            CanTx = canMessages.Add("CanTx", 0x200, Direction.TX, MessageType.Event);
-            Messages linMessages = LinDb.NetworkNodes.Add("LinEcu").Channels.Add("LinCh").BusMessages;
-            LinRx = linMessages.Add("LinRx", 0x10, Direction.RX, MessageType.Event);
-            LinTx = linMessages.Add("LinTx", 0x11, Direction.TX, MessageType.Event);
-            FlxDb.NetworkNodes.Add("FlxEcu").Channels.Add("ChA").BusMessages.Add("Frame1", 5, Direction.TX, MessageType.Event);
-            Uddb = CanCtrl.CommunicationMatrices.Add("Uddb", DataBaseType.UNSUPPORTED_DATABASE);
-            Dynamic = Uddb.NetworkNodes.Add("UddbEcu").Channels.Add("UddbCh").BusMessages.Add("Dyn", 0x300, Direction.TX, MessageType.Dynamic);
-            Gateway = new Gateway("GW", CanCtrl, CanHw.Controllers.Add("CAN_2"));
-            Config.Gateways.Add(Gateway);
-            Logging = (Logging)Config.Loggings.Add(ProtocolType.CAN);
-            Replay = new Replay { Name = "Replay_1" };
-            CanCtrl.Replays.Add(Replay);
         }
 
         /// <summary>Right-clicks an item as BusNavigator does and returns its menu.</summary>

@@ -235,7 +235,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                     Assert.True(filter.Monitor.ViewVisible);
                     Assert.False(Item(host, filter, "toolStripAddMonitor").Enabled);
                     host.Click(filter, "toolStripRemoveFilter");
-                    Assert.Equal(0, owner.Filters.Count);
+                    Assert.DoesNotContain(filter, owner.Filters.Cast<IBnMonitoringFilter>());
                 }
                 Assert.Empty(host.Messages);
             }
