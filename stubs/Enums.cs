@@ -11,7 +11,7 @@ namespace torneTec.BusNavigator.Automation
     public enum Direction { RX, TX, RXTX }
 
     /// <summary>Kind of a message.</summary>
-    public enum MessageType { CAN, Event, ECUEvent, ICCPDAQ, Dynamic }
+    public enum MessageType { Event, ECUEvent, ICCPDAQ, Dynamic }
 
     /// <summary>Kind of a communication matrix (database).</summary>
     public enum DataBaseType { DBC, LDF, FIBEX, UNSUPPORTED_DATABASE }

@@ -442,7 +442,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private bool CanOpenLayout(IBnMessage bnMessage)
         {
             bool retVal = true;
-            if (bnMessage.MessageType == MessageType.CAN)
+            if (bnMessage.MessageType == MessageType.Dynamic)
             {
                 if (!((bnMessage as IBnCANMessage).Active))
                     retVal = false;
@@ -454,7 +454,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             string errMsgs = string.Empty;
             foreach (IBnMessage bnMsg in messages)
             {
-                if (bnMsg.MessageType == MessageType.CAN)
+                if (bnMsg.MessageType == MessageType.Dynamic)
                 {
                     if (!((bnMsg as IBnCANMessage).Active))
                         errMsgs += bnMsg.Name + Environment.NewLine;
