@@ -46,6 +46,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         {
             using (Host host = new Host())
             {
+                host.CanDb.Active = false;
                 ContextMenuStrip menu = host.Menu(host.CanDb);
                 Assert.IsType<DatabaseContextMenu>(menu);
                 Assert.True(Host.Item(menu, "m_toolStripActivateDatabase").Enabled);
@@ -60,7 +61,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 Assert.True(host.CanDb.TXStatusViewVisible);
 
                 XElement xml = Export(host, host.CanDb, "toolStripExportDatabaseMenuItem");
-                Assert.Equal(new[] { "CanRx", "CanTx" }, xml.Elements("Message").Select(m => (string)m.Attribute("Name")));
+                Assert.Equal(new[] { "CanRx", "CanTx", "CanRxTx" }, xml.Elements("Message").Select(m => (string)m.Attribute("Name")));
                 Assert.Empty(host.Messages);
             }
         }
@@ -103,6 +104,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         {
             using (Host host = new Host())
             {
+                host.CanDb.Active = false;
                 ContextMenuStrip menu = host.Menu(host.Uddb);
                 Assert.IsType<UDDBContextMenu>(menu);
                 Assert.False(Host.Item(menu, "toolStripActivateDatabase").Enabled);
@@ -146,7 +148,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
             using (Host host = new Host())
             {
                 // MessageContextMenu offers an RX message's TX layout and a TX frame's RX layout; LIN the layout of its direction.
-                IBnMessage message = bus == "CAN" ? host.CanRx : bus == "LIN" ? host.LinRx : host.FlxDb.Messages.Single();
+                IBnMessage message = bus == "CAN" ? host.CanRx : bus == "LIN" ? host.LinRx : host.Frame;
                 Func<bool> visible = () => open.Contains("TX") ? message.TXViewVisible : message.RXViewVisible;
                 ContextMenuStrip menu = host.Menu(message);
                 Assert.Equal(bus == "LIN" ? "LINMessageContextMenu" : "MessageContextMenu", menu.GetType().Name);
@@ -248,6 +250,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         {
             using (Host host = new Host())
             {
+                host.Gateway.GWController1.GWCommunicationMatrix.GWNetworkNodes.Item(0).GWFilters.Clear();
                 host.Click(host.Gateway, "m_toolStripOpenLayout");
                 Assert.False(host.Gateway.ViewVisible);
                 Assert.Equal((int)CommonError.ErrorCreateTreeLayout, host.Messages.Single().Code);
