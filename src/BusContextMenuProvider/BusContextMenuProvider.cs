@@ -100,7 +100,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
                 else if (item is IBnController)
                 {
-                    if (!IsLINPresent(item))
+                    if (((item as IBnController).Parent as IBnHardware)?.BusType == BusType.FLEXRAY)
+                        ctxMenu = new FLXControllerContextMenu(container);
+                    else if (!IsLINPresent(item))
                         ctxMenu = new ControllerContextMenu(container);
                     else
                         ctxMenu = new LINControllerContextMenu(container);
@@ -208,6 +210,12 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                             bReturn = true;
                         }
                     }
+                }
+
+                if (item is IBnMonitoringFilter && (item as IMonitoringFilterInternal).ProtocolType == ProtocolType.FLEXRAY)
+                {
+                    new FlexRayFilterSettingDialog(item, ProtocolType.FLEXRAY, DialogMode.Edit, out bool canEdit).ShowDialog();
+                    return true;
                 }
 
                 if (item is IBnMonitoringFilter)

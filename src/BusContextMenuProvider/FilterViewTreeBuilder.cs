@@ -171,7 +171,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
             if (filter.Parent is IBnController)
             {
-                BuildTree(filter.Parent as IBnController, treeView);
+                BuildTree(filter.Parent as IBnController, treeView, (filter as IMonitoringFilterInternal).ProtocolType);
             }
             else if (filter.Parent is IBnHardware)
             {

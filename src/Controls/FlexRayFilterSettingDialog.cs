@@ -609,7 +609,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                         }
                         BusConfigurationDocument.ConfigurationHelper.ConfigurationUpdated(Filter);
                     }
-                    if (null != Filter && false == (Filter.FilterConditions as BusConfigurationDocument.IFilterConditionsInternal).IsValidFilter)
+                    if (null != Filter && false == (Filter.FlexRayFilterConditions as BusConfigurationDocument.IFilterConditionsInternal).IsValidFilter)
                     {
                         BusNavigatorCommonTypes.BusNavigatorServiceProvider.GetService<BusNavigatorCommonTypes.Services.IErrorMessageService>().ShowWarning(Convert.ToInt32(BusNavigatorCommonTypes.Services.CommonError.FilterSetAllFrameDataFieldProperties), Internal.DialogFormat.Ok);
                     }
@@ -799,7 +799,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             try
             {
-                if (GetIntValue(paramValues[0]) > GetIntValue(paramValues[1]))
+                if (GetIntValue(paramValues[0]) >= GetIntValue(paramValues[1]))
                 {
                     if (m_RowLevelValidations.ContainsKey(rowIndex))
                     {
@@ -1609,6 +1609,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             if (BusConfigurationDocument.DialogMode.Add == m_DialogMode)
             {
+                MonitoringFilters.Remove(Filter);
                 if (null != Filter)
                 {
                     Filter = null;

@@ -89,9 +89,12 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
         public int MaxId { get; set; }
     }
 
-    public class FlexRayFilterConditions : BnCollection<IBnFlexRayFilterCondition>, IBnFlexRayFilterConditions, ICloneable
+    public class FlexRayFilterConditions : BnCollection<IBnFlexRayFilterCondition>, IBnFlexRayFilterConditions, IFilterConditionsInternal, ICloneable
     {
         public FlexRayFilterConditions() : base(null) { }
+
+        /// <summary>A filter is valid when it has at least one condition.</summary>
+        public bool IsValidFilter => Count > 0;
 
         public void Add(IBnFlexRayFilterCondition condition) => base.Add(condition);
 

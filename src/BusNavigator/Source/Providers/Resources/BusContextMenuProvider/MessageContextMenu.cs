@@ -443,6 +443,11 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             try
             {
                 FilterSettingDialog filterSetting;
+                if ((m_monitorFilter as IMonitoringFilterInternal).ProtocolType == ProtocolType.FLEXRAY)
+                {
+                    new FlexRayFilterSettingDialog(m_monitorFilter, ProtocolType.FLEXRAY, DialogMode.Edit, out bool canEdit).ShowDialog();
+                    return;
+                }
                 if (m_monitorFilter.Parent is IBnHardware)
                 {
                     filterSetting = new FilterSettingDialog(m_monitorFilter, DialogMode.Edit, FilterAtLevel.Hardware);
