@@ -19,7 +19,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
             {
                 object[] items =
                 {
-                    host.Config, host.CanHw, host.LinHw, host.CanCtrl, host.LinCtrl, host.CanDb, host.Uddb, host.LinDb,
+                    host.Config, host.CanHw, host.LinHw, host.CanCtrl, host.LinCtrl, host.FlxCtrl, host.CanDb, host.Uddb, host.LinDb,
                     host.CanRx, host.LinRx, host.Dynamic, new IBnMessage[] { host.CanRx }, host.Config.MonitoringFilters.Add(ProtocolType.CAN),
                     host.Gateway, host.Logging, host.Config.Monitors.Item(ProtocolType.CAN), host.Replay,
                 };
