@@ -29,7 +29,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
             Host.OnDialog<Form>(dialog =>
             {
-                Control[] all = Descendants(dialog).ToArray();
+                Control[] all = Host.Descendants(dialog).ToArray();
                 all.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
             });
@@ -38,8 +38,6 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
             finally { File.Delete(path); }
         }
 
-        private static IEnumerable<Control> Descendants(Control parent) =>
-            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         [Fact]
         public void DatabaseMenuActivatesExportsAndOpensTheTXStatusView()

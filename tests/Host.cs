@@ -53,6 +53,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         /// <summary>Finds a control of a dialog by its name.</summary>
         public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
+        /// <summary>Every control inside parent, at any depth.</summary>
+        public static IEnumerable<Control> Descendants(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
         public static void Press(Control parent, string button) => Find<Button>(parent, button).PerformClick();
 
         public void Dispose()

@@ -10,7 +10,6 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
 {
     public class ResourceTests
     {
-        private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         [Fact]
         public void EveryMenuAndDialogShowsATextOnEachItemAndButton()
@@ -40,9 +39,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 foreach (Form dialog in dialogs)
                 {
                     Assert.False(string.IsNullOrEmpty(dialog.Text));
-                    Assert.All(All(dialog).Where(c => c is ButtonBase || c is Label || c is GroupBox || c is TabPage),
+                    Assert.All(Host.Descendants(dialog).Where(c => c is ButtonBase || c is Label || c is GroupBox || c is TabPage),
                         c => Assert.False(string.IsNullOrEmpty(c.Text), dialog.GetType().Name + "." + c.Name));
-                    Assert.All(All(dialog).OfType<DataGridView>().SelectMany(g => g.Columns.Cast<DataGridViewColumn>()),
+                    Assert.All(Host.Descendants(dialog).OfType<DataGridView>().SelectMany(g => g.Columns.Cast<DataGridViewColumn>()),
                         c => Assert.False(string.IsNullOrEmpty(c.HeaderText), dialog.GetType().Name + "." + c.Name));
                     dialog.Dispose();
                 }
