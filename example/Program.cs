@@ -40,12 +40,19 @@ namespace torneTec.BusNavigator.Example
             if (e.Button != MouseButtons.Right)
                 return;
             m_Tree.SelectedNode = e.Node;
-            ContextMenuStrip menu = m_Provider.GetContextMenu(e.Node.Tag, m_Components);
+            MenuFor(e.Node)?.Show(m_Tree, e.Location);
+        }
+
+        /// <summary>The plug-in's menu of a node; the tree is rebuilt once an item's click has been handled.</summary>
+        public ContextMenuStrip MenuFor(TreeNode node)
+        {
+            ContextMenuStrip menu = m_Provider.GetContextMenu(node.Tag, m_Components);
             if (menu != null)
             {
-                menu.Closed += (s, a) => BeginInvoke((Action)Rebuild);
-                menu.Show(m_Tree, e.Location);
+                foreach (ToolStripItem item in menu.Items)
+                    item.Click += (s, a) => Rebuild();
             }
+            return menu;
         }
 
         /// <summary>Builds the tree from the model, each node carrying its object as Tag.</summary>
@@ -88,8 +95,9 @@ namespace torneTec.BusNavigator.Example
                     TreeNode networkNodeNode = Add(matrixNode.Nodes, networkNode.Name, networkNode);
                     foreach (IBnChannel channel in networkNode.Channels)
                     {
-                        // A channel stands for its messages, as BusNavigator hands a multi-selection on.
-                        TreeNode channelNode = Add(networkNodeNode.Nodes, channel.Name, channel.BusMessages.Cast<IBnMessage>().ToArray());
+                        // A channel stands for its messages, as BusNavigator hands a multi-selection on; an empty one for none.
+                        IBnMessage[] messages = channel.BusMessages.Cast<IBnMessage>().ToArray();
+                        TreeNode channelNode = Add(networkNodeNode.Nodes, channel.Name, messages.Length > 0 ? messages : null);
                         foreach (IBnMessage message in channel.BusMessages)
                             Add(channelNode.Nodes, message.Name + " (" + message.Direction + ")", message);
                     }

@@ -105,6 +105,24 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         }
 
         [Fact]
+        public void ControllerLoggerIsAddedUnderItsPrefilledName()
+        {
+            using (Host host = new Host())
+            {
+                Host.OnDialog<CANLogging>(form =>
+                {
+                    Set(form, "txtLogFileName", CsvFile);
+                    Host.Press(form, "btnOK");
+                    if (form.Visible)
+                        Host.Press(form, "btnCancel");
+                });
+                host.Click(host.CanCtrl, "toolStripAddUnfilteredLogger");
+                Assert.Empty(host.Messages);
+                Assert.Equal("Logging_2", ((ILoggingInternal)Assert.Single(host.CanCtrl.Loggings)).Name);
+            }
+        }
+
+        [Fact]
         public void ControllerMenuAddsAReplayOnlyOnOkAndDoubleClickEditsIt()
         {
             using (Host host = new Host())

@@ -340,8 +340,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 Assert.False(Item(host, monitor, "toolStripConfigureMonitoringSettings").Enabled);
                 host.Click(monitor, "toolStripStartMonitor");
                 Assert.False(monitor.IsMonitoring);
+                monitor.ViewVisible = true;
                 host.Click(monitor, "toolStripRemoveMonitor");
-                Assert.Empty(host.CanCtrl.Monitors);
+                Assert.True(Item(host, host.CanCtrl, "toolStripAddUnfilteredMonitor").Enabled);
             }
         }
 

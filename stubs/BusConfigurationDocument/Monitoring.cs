@@ -2,6 +2,7 @@
 // monitoring options and gateways of the in-memory object model.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using torneTec.BusNavigator.Automation;
 using torneTec.BusNavigator.Automation.Internal;
@@ -130,8 +131,15 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
     {
         public Loggings(object parent) : base(parent) { }
 
-        public IBnLogging Add(ProtocolType protocolType) =>
-            Append(new Logging(protocolType) { Name = "Logging_" + (Count + 1), Parent = Parent });
+        /// <summary>Adds a logging named with the first "Logging_N" that no logging of the configuration has.</summary>
+        public IBnLogging Add(ProtocolType protocolType)
+        {
+            IEnumerable<IBnLogging> taken = (ConfigurationHelper.GetBusConfiguration(Parent) as BusConfiguration)?.AllLoggings ?? this.Cast<IBnLogging>();
+            int number = 1;
+            while (taken.Any(l => ((Logging)l).Name == "Logging_" + number))
+                number++;
+            return Append(new Logging(protocolType) { Name = "Logging_" + number, Parent = Parent });
+        }
 
         public void Remove(IBnLogging logging) => base.Remove(logging);
 
@@ -182,6 +190,15 @@ namespace torneTec.BusNavigator.BusConfigurationDocument
 
         public ProtocolType ProtocolType { get; }
         public bool ViewVisible { get; set; }
+
+        /// <summary>A CAN/LIN monitor (and a filter's) stays with its owner: deleting it closes its view. A FlexRay controller's monitor is removed.</summary>
+        public override void Delete()
+        {
+            if (ProtocolType == ProtocolType.FLEXRAY && m_Owner != null)
+                base.Delete();
+            else
+                ViewVisible = false;
+        }
         public bool SyncMonitoringWithParent { get; set; }
         public IBnMonitor UAMonitor => this;
         public IBnHostMonitoringOptions HostMonitoringOptions { get; }
