@@ -66,6 +66,18 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         }
 
         /// <summary>Show All / Only TX / Only RX set the controller's visualization filter; the checked item shows it.</summary>
+        /// <summary>The jobs of the CAN and LIN controller menus: Add Unfiltered Monitor/Logger, Add Filter, Activate/Delete All Filters, Show All/TX/RX.</summary>
+        private static void ControllerMenuDoesTheSharedJobs(Host host, Controller ctrl, ProtocolType protocol)
+        {
+            host.Click(ctrl, "toolStripAddUnfilteredMonitor");
+            Assert.True(ctrl.Monitors.Item(protocol).ViewVisible);
+            Assert.False(Item(host, ctrl, "toolStripAddUnfilteredMonitor").Enabled);
+            AddsLoggerOnOkOnly(host, ctrl, "toolStripAddUnfilteredLogger", ctrl.Loggings, protocol);
+            OpensFilterDialog(host, ctrl, "toolStripAddFilter", ctrl.Name + " :");
+            ActivatesAndDeletesAllFilters(host, ctrl, ctrl.MonitoringFilters, "toolStripActivateAllFilters", "toolStripDeleteAllFilters", DialogResultCode.Yes);
+            SetsVisualizationFilter(host, ctrl);
+        }
+
         private static void SetsVisualizationFilter(Host host, Controller controller)
         {
             host.Click(controller, "toolStripShowTXMsgs");
@@ -159,13 +171,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
             {
                 Controller ctrl = host.CanCtrl;
                 Assert.IsType<ControllerContextMenu>(host.Menu(ctrl));
-                host.Click(ctrl, "toolStripAddUnfilteredMonitor");
-                Assert.True(ctrl.Monitors.Item(ProtocolType.CAN).ViewVisible);
-                Assert.False(Item(host, ctrl, "toolStripAddUnfilteredMonitor").Enabled);
-                AddsLoggerOnOkOnly(host, ctrl, "toolStripAddUnfilteredLogger", ctrl.Loggings, ProtocolType.CAN);
-                OpensFilterDialog(host, ctrl, "toolStripAddFilter", "CAN_1 :");
-                ActivatesAndDeletesAllFilters(host, ctrl, ctrl.MonitoringFilters, "toolStripActivateAllFilters", "toolStripDeleteAllFilters", DialogResultCode.Yes);
-                SetsVisualizationFilter(host, ctrl);
+                ControllerMenuDoesTheSharedJobs(host, ctrl, ProtocolType.CAN);
 
                 ctrl.Replays.Clear();
                 Form[] dialog = Expect<ReplayDialog>(DialogResult.Cancel);
@@ -194,13 +200,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
             {
                 Controller ctrl = host.LinCtrl;
                 Assert.IsType<LINControllerContextMenu>(host.Menu(ctrl));
-                host.Click(ctrl, "toolStripAddUnfilteredMonitor");
-                Assert.True(ctrl.Monitors.Item(ProtocolType.LIN).ViewVisible);
-                Assert.False(Item(host, ctrl, "toolStripAddUnfilteredMonitor").Enabled);
-                AddsLoggerOnOkOnly(host, ctrl, "toolStripAddUnfilteredLogger", ctrl.Loggings, ProtocolType.LIN);
-                OpensFilterDialog(host, ctrl, "toolStripAddFilter", "LIN_1 :");
-                ActivatesAndDeletesAllFilters(host, ctrl, ctrl.MonitoringFilters, "toolStripActivateAllFilters", "toolStripDeleteAllFilters", DialogResultCode.Yes);
-                SetsVisualizationFilter(host, ctrl);
+                ControllerMenuDoesTheSharedJobs(host, ctrl, ProtocolType.LIN);
             }
         }
 
