@@ -175,7 +175,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// <param name="e"></param>
         private void OnbtnSaveClick(object sender, EventArgs e)
         {
-            SaveFileDialog objSaveFileDlg = new SaveFileDialog();
+            using SaveFileDialog objSaveFileDlg = new SaveFileDialog();
             objSaveFileDlg.Title = SaveFileDialogTitle;
             objSaveFileDlg.Filter = m_CSVFilterText;
             objSaveFileDlg.FilterIndex = 1;

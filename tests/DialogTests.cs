@@ -175,6 +175,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         [InlineData("txtLogFile", "notes.txt", 1161)]
         [InlineData("txtLogFile", "none.csv", 1161)]
         [InlineData("txtPasses", "0", 1162)]
+        [InlineData("txtInterval", "0.0", 1162)]
         public void ReplayDialogRefusesAMistake(string field, string text, int code)
         {
             using (Host host = new Host())
@@ -184,11 +185,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 host.Replay.RepeatType = RepeatType.RepeatPasses;
                 Host.OnDialog<ReplayDialog>(form =>
                 {
+                    Host.Find<RadioButton>(form, field == "txtInterval" ? "rdbtnInterval" : "rdbtnPasses").Checked = true;
                     Set(form, field, field == "txtLogFile" && text != "" ? Path.Combine(Folder, text) : text);
                     Refused(host, form, "btnOK", code);
                 });
                 host.Provider.HandleDoubleClick(host.Replay);
-                Assert.Equal(new object[] { "Replay_1", CsvFile, 1 }, new object[] { host.Replay.Name, host.Replay.FilePath, host.Replay.NumberOfPasses });
+                Assert.Equal(new object[] { "Replay_1", CsvFile, 1, 1.0, false },
+                    new object[] { host.Replay.Name, host.Replay.FilePath, host.Replay.NumberOfPasses, host.Replay.Duration, host.Replay.IsEditing });
             }
         }
 
@@ -277,10 +280,59 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 Host.OnDialog<MonitorConfigureMonitoringSettings>(form =>
                 {
                     Set(form, "txtMonitorName", name);
+                    Host.Find<CustomSpinControl>(form, "spinValue").CurrentValue = 500;
                     Refused(host, form, "btnOk", 1148);
                 });
                 host.Provider.HandleDoubleClick(monitor);
-                Assert.Equal("CAN Monitor 1", monitor.Name);
+                Assert.Equal(new object[] { "CAN Monitor 1", 1000.0, 0 }, new object[] { monitor.Name, monitor.HostMonitoringOptions.RingBufferSize, host.Config.UpdateCount });
+            }
+        }
+
+        [Fact]
+        public void MonitorDialogKeepsEachBufferTypesValueUntilOkAndCancelLeavesTheSettings()
+        {
+            using (Host host = new Host())
+            {
+                IBnHostMonitoringOptions options = host.Config.Monitors.Item(ProtocolType.CAN).HostMonitoringOptions;
+                double shownAgain = 0;
+                Host.OnDialog<MonitorConfigureMonitoringSettings>(form =>
+                {
+                    CustomSpinControl spin = Host.Find<CustomSpinControl>(form, "spinValue");
+                    spin.CurrentValue = 500;
+                    Host.Find<RadioButton>(form, "rdbtnTimeBuffer").Checked = true;
+                    Host.Find<RadioButton>(form, "rdbtnRecordSizeBuffer").Checked = true;
+                    shownAgain = spin.CurrentValue;
+                    Host.Find<RadioButton>(form, "rdbtnTimeBuffer").Checked = true;
+                    Host.Press(form, "btnCancel");
+                });
+                host.Click(host.Config.Monitors.Item(ProtocolType.CAN), "toolStripConfigureMonitoringSettings");
+                Assert.Equal(500, shownAgain);
+                Assert.Equal(new object[] { RingBufferType.bRingBufferTypeSize, 1000.0 }, new object[] { options.RingBufferType, options.RingBufferSize });
+            }
+        }
+
+        [Fact]
+        public void LinSyncWithGlobalTimeLeavesTheDisabledCanSettingWhileCanMonitoringRuns()
+        {
+            using (Host host = new Host())
+            {
+                MonitoringAnimationNotifications.m_bCANMonitoringRunning = true;
+                try
+                {
+                    Host.OnDialog<ConfigureMonitoringSettings>(form =>
+                    {
+                        Assert.False(Host.Find<CheckBox>(form, "chkboxCANSynchToGlobalTime").Enabled);
+                        Host.Find<CheckBox>(form, "chkboxLINSynchToGlobalTime").Checked = true;
+                        Host.Press(form, "btnOk");
+                    });
+                    host.Click(host.Config, "toolStripConfigureMonitoringSettings");
+                }
+                finally
+                {
+                    MonitoringAnimationNotifications.m_bCANMonitoringRunning = false;
+                }
+                Assert.False(host.Config.RTMonitoringOptionsList.Item(ProtocolType.CAN).SynchronizeWithGlobalTime);
+                Assert.True(host.Config.RTMonitoringOptionsList.Item(ProtocolType.LIN).SynchronizeWithGlobalTime);
             }
         }
 

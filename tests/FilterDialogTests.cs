@@ -17,13 +17,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
     {
         static DataGridView Grid(Form form) => Host.Find<DataGridView>(form, "dgvFilterSettings");
 
-        /// <summary>Drags the tree node holding tag (or named text) onto the grid's blank row, as the user does.</summary>
-        static void Drag(Form form, object tag, string text = null)
+        /// <summary>Drags the tree node holding tag (or named text) onto the grid's blank row (or the empty area below it), as the user does.</summary>
+        static void Drag(Form form, object tag, string text = null, bool belowRows = false)
         {
             TreeNode node = All(Host.Find<TreeView>(form, "treeFilterView").Nodes).First(n => text != null ? n.Text == text : tag.Equals(n.Tag));
             DataGridView grid = Grid(form);
             Rectangle row = grid.GetRowDisplayRectangle(grid.NewRowIndex, false);
-            Point p = grid.PointToScreen(new Point(row.X + 30, row.Y + row.Height / 2));
+            Point p = grid.PointToScreen(new Point(row.X + 30, belowRows ? row.Bottom + row.Height : row.Y + row.Height / 2));
             DragEventArgs e = new DragEventArgs(new DataObject(node.Tag), 0, p.X, p.Y, DragDropEffects.All, DragDropEffects.None);
             foreach (string handler in new[] { "OnDragEnter", "OnDragDrop" })
                 typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { e });
@@ -149,6 +149,27 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
         }
 
         [Fact]
+        public void DropBelowTheRowsAddsNoRowAndDropWithNoRowSelectedAddsIt()
+        {
+            using (Host host = new Host())
+            {
+                string[] rows = null;
+                Host.OnDialog<FilterSettingDialog>(f =>
+                {
+                    Drag(f, "Range", belowRows: true);
+                    Drag(f, host.CanRx, belowRows: true);
+                    Drag(f, host.CanRx);
+                    Grid(f).ClearSelection(); // as a cell edit does
+                    Drag(f, host.CanTx);
+                    rows = Rows(f);
+                    Host.Press(f, "btnCancel");
+                });
+                host.Click(host.CanCtrl, "toolStripAddFilter");
+                Assert.Equal(new[] { "CanRx 256 Message", "CanTx 512 Message" }, rows.Select(r => r.Substring(0, 17)));
+            }
+        }
+
+        [Fact]
         public void CancelRemovesTheFilterTheDialogCreated()
         {
             using (Host host = new Host())
@@ -241,6 +262,36 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 Assert.Equal((int)CommonError.WARN_APPLY_CHANGES, host.Messages.Single().Code);
                 Assert.Equal(answer == DialogResultCode.Yes ? new[] { "Message CanRx RX Pass", "Message CanTx TX Block" } : new[] { "Message CanRx RX Pass" },
                     Conditions(filter));
+            }
+        }
+
+        [Fact]
+        public void CancelStaysOpenWhenThePromptIsCancelledOrTheChangesCannotBeApplied()
+        {
+            using (Host host = new Host())
+            {
+                IBnMonitoringFilter filter = Existing(host, "CANCtrl");
+                bool[] open = new bool[2];
+                Host.OnDialog<FilterSettingDialog>(f =>
+                {
+                    Drag(f, host.CanTx);
+                    Set(f, 1, "TX", "Block");
+                    host.Answer = DialogResultCode.Cancel;
+                    Host.Press(f, "btnCancel");
+                    open[0] = f.Visible;
+                    Name(f, "");
+                    host.Answer = DialogResultCode.Yes;
+                    Host.Press(f, "btnCancel");
+                    open[1] = f.Visible;
+                    host.Answer = DialogResultCode.No;
+                    Host.Press(f, "btnCancel");
+                });
+                host.Provider.HandleDoubleClick(filter);
+
+                Assert.Equal(new[] { true, true }, open);
+                Assert.Contains(1128, host.Messages.Select(m => m.Code));
+                Assert.Equal(new[] { "Message CanRx RX Pass" }, Conditions(filter));
+                Assert.Equal("Old", filter.Name);
             }
         }
 

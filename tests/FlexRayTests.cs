@@ -106,6 +106,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 Answer(form =>
                 {
                     title = form.Text;
+                    Drop(form, "ChA", belowRows: true);
                     foreach (string node in new[] { "Range", "FlxEcu(FlxDb)", "ChA", "Frame1" })
                         Drop(form, node);
                     DataGridView grid = Host.Find<DataGridView>(form, "dgvFilterSettings");
@@ -160,14 +161,23 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 Assert.Equal(new[] { "Channel ChA A", "Range 1-16 B" }, Describe(filter));
 
                 int shownRows = 0;
+                DialogResult afterYes = DialogResult.Abort;
                 Answer(form =>
                 {
                     title = form.Text;
                     shownRows = Host.Find<DataGridView>(form, "dgvFilterSettings").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
+                    Drop(form, "Frame1");
+                    Host.Find<TextBox>(form, "txtFilterName").Text = "";
+                    host.Answer = DialogResultCode.Yes;
+                    Host.Press(form, "btnCancel");
+                    afterYes = form.DialogResult;
+                    host.Answer = DialogResultCode.No;
                     Host.Press(form, "btnCancel");
                 }, () => host.Click(filter, "toolStripEditFilter"));
                 Assert.Equal("F2 : Edit Filter", title);
                 Assert.Equal(2, shownRows);
+                Assert.Equal(DialogResult.None, afterYes);
+                Assert.Equal(new[] { "Channel ChA A", "Range 1-16 B" }, Describe(filter));
             }
         }
 
@@ -254,13 +264,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
 
-        /// <summary>Drops the tag of the tree node named node onto the grid's new row, as dragging it from the tree does.</summary>
-        private static void Drop(Form form, string node)
+        /// <summary>Drops the tag of the tree node named node onto the grid's new row (or the empty area below it), as dragging it from the tree does.</summary>
+        private static void Drop(Form form, string node, bool belowRows = false)
         {
             object tag = Host.Find<TreeView>(form, "treeFilterView").Nodes.Find(node, true).Single().Tag;
             DataGridView grid = Host.Find<DataGridView>(form, "dgvFilterSettings");
             Rectangle row = grid.GetRowDisplayRectangle(grid.NewRowIndex, false);
-            Point point = grid.PointToScreen(new Point(row.X + row.Width / 2, row.Y + row.Height / 2));
+            Point point = grid.PointToScreen(new Point(row.X + row.Width / 2, belowRows ? row.Bottom + row.Height : row.Y + row.Height / 2));
             DragEventArgs args = new DragEventArgs(new DataObject(tag), 0, point.X, point.Y, DragDropEffects.All, DragDropEffects.All);
             typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { args });
         }

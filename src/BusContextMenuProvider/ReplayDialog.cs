@@ -374,10 +374,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 SetReplaySettings();
 
                 DialogResult = DialogResult.OK;
-            }
 
-            if (m_dialogMode == DialogMode.Edit) 
-                ConfigurationHelper.ConfigurationUpdated(m_ReplaySettings);
+                if (m_dialogMode == DialogMode.Edit) 
+                    ConfigurationHelper.ConfigurationUpdated(m_ReplaySettings);
+            }
         }
 
         /// <summary>
@@ -390,6 +390,18 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             Close();
 
             DialogResult = DialogResult.Cancel;
+        }
+
+        /// <summary>
+        /// Exits Edit Mode however the dialog is closed without OK
+        /// </summary>
+        /// <param name="e"></param>
+        protected override void OnFormClosed( FormClosedEventArgs e )
+        {
+            if (m_dialogMode == DialogMode.Edit && DialogResult != DialogResult.OK)
+                ((m_ReplaySettings) as IReplayInternal).IsEditing = false;
+
+            base.OnFormClosed( e );
         }
 
         /// <summary>
@@ -488,7 +500,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void GetLogFile()
         {         
-            OpenFileDialog dlg = new OpenFileDialog();
+            using OpenFileDialog dlg = new OpenFileDialog();
             dlg.DefaultExt = OpenDialogDefaultExt;
             dlg.Filter = ReplayFilterExt;
             dlg.Title = OpenDialogTitle;
@@ -530,9 +542,9 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     return false;
                 }
 
-                Regex csvRegEx = new Regex(@"(.*?)\.(csv)",RegexOptions.IgnoreCase);
-                Regex ascRegEx = new Regex(@"(.*?)\.(asc)",RegexOptions.IgnoreCase);
-                Regex matRegEx = new Regex(@"(.*?)\.(mat)",RegexOptions.IgnoreCase);
+                Regex csvRegEx = new Regex(@"(.*?)\.(csv)$",RegexOptions.IgnoreCase);
+                Regex ascRegEx = new Regex(@"(.*?)\.(asc)$",RegexOptions.IgnoreCase);
+                Regex matRegEx = new Regex(@"(.*?)\.(mat)$",RegexOptions.IgnoreCase);
 
                 if ((csvRegEx.IsMatch(txtLogFile.Text.Trim()) == false) &&
                     (ascRegEx.IsMatch(txtLogFile.Text.Trim()) == false) &&
@@ -625,7 +637,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             bool isZeroOrLess = false;
             try
             {
-                if( Convert.ToInt32( value ) <= 0 )
+                if( Convert.ToDouble( value ) <= 0 )
                     isZeroOrLess = true;
             }
             catch

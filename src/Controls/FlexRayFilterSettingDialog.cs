@@ -628,6 +628,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             string[] formats = e.Data.GetFormats();
             GetGridHitDetails(e);
+            if (-1 == m_DroppedRowIndex)
+            {
+                return;
+            }
             DoDragging(e.Data.GetData(formats[0]), e);
             OndgvFilterSettingsSelectionChanged(null, EventArgs.Empty);
             _isGridDirty = true;
@@ -1622,7 +1626,11 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     Internal.DialogResultCode result = BusNavigatorCommonTypes.BusNavigatorServiceProvider.GetService<BusNavigatorCommonTypes.Services.IErrorMessageService>().ShowWarning(Convert.ToInt32(BusNavigatorCommonTypes.Services.CommonError.FilterEditCancelAndRevertChanges), Internal.DialogFormat.YesNo);
                     if (Internal.DialogResultCode.Yes == result)
                     {
-                        ApplyFilter();
+                        if (!ApplyFilter())
+                        {
+                            this.DialogResult = System.Windows.Forms.DialogResult.None;
+                            return;
+                        }
                     }
                     else
                     {

@@ -683,13 +683,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         /// <summary>
         /// Handles the CheckedChanged event of the chkboxCANSynchToGlobalTime control.
-        /// Sets LIN Synch with Global time to the state of CAN Synch with Global time
+        /// Sets LIN Synch with Global time, unless it is disabled, to the state of CAN Synch with Global time
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void chkboxCANSynchToGlobalTime_CheckedChanged(object sender, EventArgs e)
         {
-            if (false == this.m_bCheckedChangedLIN)
+            if (false == this.m_bCheckedChangedLIN && this.chkboxLINSynchToGlobalTime.Enabled)
             {
                 this.m_bCheckedChangedCAN = true;
                 this.chkboxLINSynchToGlobalTime.Checked = this.chkboxCANSynchToGlobalTime.Checked;
@@ -702,13 +702,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         /// <summary>
         /// Handles the CheckedChanged event of the chkboxLINSynchToGlobalTime control.
-        /// Sets CAN Synch with Global time to the state of LIN Synch with Global time
+        /// Sets CAN Synch with Global time, unless it is disabled, to the state of LIN Synch with Global time
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void chkboxLINSynchToGlobalTime_CheckedChanged(object sender, EventArgs e)
         {
-            if (false == this.m_bCheckedChangedCAN)
+            if (false == this.m_bCheckedChangedCAN && this.chkboxCANSynchToGlobalTime.Enabled)
             {
                 this.m_bCheckedChangedLIN = true;
                 this.chkboxCANSynchToGlobalTime.Checked = this.chkboxLINSynchToGlobalTime.Checked;

@@ -254,11 +254,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             else if ((DialogMode.Edit == m_DialogMode) && (m_IsGridDirty))
             {
                 DialogResultCode msgResult = ErrorHandler.ShowWarning(Convert.ToInt32(CommonError.WARN_APPLY_CHANGES), DialogFormat.YesNoCancel, null);
-                if (DialogResultCode.Yes == msgResult)
+                if (DialogResultCode.Cancel == msgResult || (DialogResultCode.Yes == msgResult && !ApplyFilter()))
                 {
-                    ApplyFilter();
+                    // the dialog stays open with the unapplied changes
+                    this.DialogResult = DialogResult.None;
+                    return;
                 }
-                else
+                if (DialogResultCode.Yes != msgResult)
                 {
                     if (null!= m_OldFilterConditions)
                     {
@@ -397,6 +399,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// </summary>
         private void DoRangeDragiing()
         {
+            if (m_DroppedRowIndex == -1)
+            {
+                return;
+            }
             InsertNewRow();
             SetGridCellsReadOnlyStatus();
             AddRangeNodeInfo();
@@ -517,7 +523,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 AddECUNodeInfo((IBnNetworkNode)objDetails);
             }
             int[] index = GetSelectedRows();            
-            if (index[0] != 0)
+            if (index.Length > 0 && index[0] != 0)
             {
                 btnUp.Enabled = true;
             }

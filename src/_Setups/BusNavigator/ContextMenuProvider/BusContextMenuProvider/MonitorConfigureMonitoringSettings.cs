@@ -248,7 +248,7 @@ public class MonitorConfigureMonitoringSettings : Form
     }
 
     /// <summary>
-    /// Sets the RingBufferType into the MonitorConfigSettings and changes the UI(spin-ctrl) 
+    /// Keeps the spin value of the previous RingBufferType and changes the UI(spin-ctrl) 
     /// to get the range respectively
     /// </summary>
     private RingBufferType RingBufferType
@@ -261,7 +261,7 @@ public class MonitorConfigureMonitoringSettings : Form
                 this.SetValues(this.m_RingBufferType);
 
                 this.m_RingBufferType = value;
-                this.ConfigureSpin(this.m_RingBufferType, true);
+                this.ConfigureSpin(this.m_RingBufferType, false);
             }
         }
     }
@@ -314,8 +314,8 @@ public class MonitorConfigureMonitoringSettings : Form
 
     /// <summary>
     /// Configure the Spin ctrl with minimum and maximum depending on which ringbuffer type is set
-    /// restorePrevoiusValue: is set to True when user changes in UI, we need to restore the previous value before
-    /// adjusting the bufferType values. Set to False when loads the dialog - UI sets the last configured data at that point.
+    /// restorePrevoiusValue: when True, the other buffer type's value is first read back from the monitor configuration object.
+    /// The dialog sets False: it keeps the values of both buffer types itself until OK saves them.
     /// </summary>
     private void ConfigureSpin(RingBufferType ringBufferType, bool restorePrevoiusValue)
     {
@@ -357,19 +357,17 @@ public class MonitorConfigureMonitoringSettings : Form
 
 
     /// <summary>
-    /// Saves the UI values into monitor configuration object
+    /// Keeps the UI value of the buffer type for when it is chosen again; OK saves it into the monitor configuration object
     /// </summary>
     private void SetValues(RingBufferType ringBufferType)
     {
         if (ringBufferType == RingBufferType.bRingBufferTypeSize)
         {
-            this.m_MonitorConfigSettings.RingBufferType = RingBufferType.bRingBufferTypeSize;
-            this.m_MonitorConfigSettings.RingBufferSize = this.spinValue.CurrentValue;
+            this.m_RingBufferValue = this.spinValue.CurrentValue;
         }
         else if (ringBufferType == RingBufferType.bRingBufferTypeTime)
         {
-            this.m_MonitorConfigSettings.RingBufferType = RingBufferType.bRingBufferTypeTime;
-            this.m_MonitorConfigSettings.RingBufferTime = this.spinValue.CurrentValue;
+            this.m_TimeBufferValue = this.spinValue.CurrentValue;
         }
     }
 
@@ -381,6 +379,17 @@ public class MonitorConfigureMonitoringSettings : Form
         string monitorName = this.txtMonitorName.Text.Trim();
         if (ConfigurationHelper.ValidateName(monitorName) == NameValidationType.Valid)
         {
+            if (string.Compare((this.m_MonitorConfigSettings.Parent as IMonitorInternal).UAMonitor.Name, monitorName) != 0)
+            {
+                IBnBusConfiguration busConfig = ConfigurationHelper.GetBusConfiguration(this.m_MonitorConfigSettings.Parent as IBnMonitor);
+                if ((busConfig as IBusConfigurationInternal).MonitorNameInUse(monitorName))
+                {
+                    ErrorHandler.ShowError(1148, DialogFormat.Error, null);
+                    return;
+                }
+                (m_MonitorConfigSettings.Parent as IBnMonitor).Name = monitorName;
+            }
+
             if (this.rdbtnRecordSizeBuffer.Checked)
             {
                 this.m_MonitorConfigSettings.RingBufferType = RingBufferType.bRingBufferTypeSize;
@@ -403,27 +412,8 @@ public class MonitorConfigureMonitoringSettings : Form
 
             ConfigurationHelper.ConfigurationUpdated(this.m_MonitorConfigSettings);
 
-            if (string.Compare((this.m_MonitorConfigSettings.Parent as IMonitorInternal).UAMonitor.Name, monitorName) == 0)
-            {
-                Close();
-                this.DialogResult = System.Windows.Forms.DialogResult.OK;
-            }
-            else
-            {
-                IBnBusConfiguration busConfig = ConfigurationHelper.GetBusConfiguration(this.m_MonitorConfigSettings.Parent as IBnMonitor);
-                if ((busConfig as IBusConfigurationInternal).MonitorNameInUse(monitorName))
-                {
-                    ErrorHandler.ShowError(1148, DialogFormat.Error, null);
-                }
-                else
-                {
-                    (m_MonitorConfigSettings.Parent as IBnMonitor).Name = monitorName;
-
-                    Close();
-                    this.DialogResult = System.Windows.Forms.DialogResult.OK;
-                }
-            }
-
+            Close();
+            this.DialogResult = System.Windows.Forms.DialogResult.OK;
         }
         else
         {
