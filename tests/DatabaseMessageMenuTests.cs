@@ -202,6 +202,11 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 Assert.False(Host.Item(host.Menu(host.Dynamic), "toolStripActivateMsg").Available);
                 host.Click(host.Dynamic, "toolStripDeleteMsg");
                 Assert.Empty(host.Uddb.Messages);
+
+                CANMessage outside = (CANMessage)new Hardware("Spare", BusType.CAN).Controllers.Add("C").CommunicationMatrices.Add("Db", DataBaseType.UNSUPPORTED_DATABASE)
+                    .NetworkNodes.Add("N").Channels.Add("Ch").BusMessages.Add("Dyn", 0x300, Direction.TX, MessageType.Dynamic);
+                outside.Active = false;
+                Assert.False(Host.Item(host.Menu(outside), "toolStripOpenTXLayout").Enabled);
             }
         }
 

@@ -34,7 +34,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             // add separator
             if (addSeparator)
             {
-                if (contextMenuStripMerge.Items.Count > 0)
+                if (contextMenuStripMerge.Items.Count > 0 && contextMenuStrip1.Items.Count > 0)
                 {
                     contextMenuStripMerge.Items.Insert(0, new ToolStripSeparator());
                 }
@@ -83,7 +83,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             // add separator
             if (addSeparator)
             {
-                if (contextMenuStripMerge.Items.Count > 0)
+                if (contextMenuStripMerge.Items.Count > 0 && contextMenuStrip1.Items.Count > 0)
                 {
                     contextMenuStripMerge.Items.Insert(0, new ToolStripSeparator());
                 }

@@ -192,7 +192,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 {
                     if (!(item as IBnLogging).IsLoggingRunning)
                     {
-                        CANLogging loggingDlg = new CANLogging((item as IBnLogging));
+                        using CANLogging loggingDlg = new CANLogging((item as IBnLogging));
                         loggingDlg.ShowDialog();
                         // to avoid TreeView SelectedNode being removed
                         bReturn = true;
@@ -204,7 +204,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     {
                         if ((item as IBnReplay).Active == false)
                         {
-                            ReplayDialog replayDialog = new ReplayDialog((item as IBnReplay));
+                            using ReplayDialog replayDialog = new ReplayDialog((item as IBnReplay));
                             replayDialog.ShowDialog();
                             // to avoid TreeView SelectedNode being removed
                             bReturn = true;
@@ -214,7 +214,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
                 if (item is IBnMonitoringFilter && (item as IMonitoringFilterInternal).ProtocolType == ProtocolType.FLEXRAY)
                 {
-                    new FlexRayFilterSettingDialog(item, ProtocolType.FLEXRAY, DialogMode.Edit, out bool canEdit).ShowDialog();
+                    using FlexRayFilterSettingDialog flexRayFilterSetting = new FlexRayFilterSettingDialog(item, ProtocolType.FLEXRAY, DialogMode.Edit, out bool canEdit);
+                    flexRayFilterSetting.ShowDialog();
                     return true;
                 }
 
@@ -223,21 +224,21 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     //Distinguish between hardware, controller and system filters
                     if ((item as IBnMonitoringFilter).Parent is IBnHardware)
                     {
-                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.Hardware);
+                        using FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.Hardware);
                         filterSetting.ShowDialog();
                         // to avoid TreeView SelectedNode being removed
                         bReturn = true;
                     }
                     else if ((item as IBnMonitoringFilter).Parent is IBnController)
                     {
-                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.Controller);
+                        using FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.Controller);
                         filterSetting.ShowDialog();
                         // to avoid TreeView SelectedNode being removed
                         bReturn = true;
                     }
                     else if ((item as IBnMonitoringFilter).Parent is IBnBusConfiguration)
                     {
-                        FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.System);
+                        using FilterSettingDialog filterSetting = new FilterSettingDialog((item as IBnMonitoringFilter), DialogMode.Edit, FilterAtLevel.System);
                         filterSetting.ShowDialog();
 
                         // to avoid TreeView SelectedNode being removed
@@ -249,7 +250,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 {
                     if (!(item as IBnMonitor).IsMonitoring)
                     {
-                        MonitorConfigureMonitoringSettings dlgMMS = new MonitorConfigureMonitoringSettings((item as IBnMonitor).HostMonitoringOptions);
+                        using MonitorConfigureMonitoringSettings dlgMMS = new MonitorConfigureMonitoringSettings((item as IBnMonitor).HostMonitoringOptions);
                         dlgMMS.ShowDialog();
                     }
                 }

@@ -79,6 +79,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 m_Configuration = value as IBnBusConfiguration;
 
                 // remove and added all context menu items
+                foreach (ToolStripItem item in new System.Collections.ArrayList(Items))
+                {
+                    item.Dispose();
+                }
                 Items.Clear();
                 // since item in the menu list are static, they have to be remove before, otherwise is a error raised
                 InitializeComponent();
@@ -291,7 +295,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             Object sender,
             EventArgs e)
         {
-            FilterSettingDialog filterControl = new FilterSettingDialog(
+            using FilterSettingDialog filterControl = new FilterSettingDialog(
                 m_Configuration,
                 DialogMode.Add,
                 ProtocolType.CAN);
@@ -305,7 +309,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             Object sender,
             EventArgs e)
         {
-            FilterSettingDialog filterControl = new FilterSettingDialog(
+            using FilterSettingDialog filterControl = new FilterSettingDialog(
                     m_Configuration,
                     DialogMode.Add,
                     ProtocolType.LIN);
@@ -320,7 +324,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             EventArgs e)
         {
             IBnLogging newLogging = m_Configuration.Loggings.Add(ProtocolType.CAN);
-            CANLogging addLoggerControl = new CANLogging(newLogging);
+            using CANLogging addLoggerControl = new CANLogging(newLogging);
             if (addLoggerControl.ShowDialog() != DialogResult.OK)
             {
                 ((Loggings)m_Configuration.Loggings).Remove(newLogging);
@@ -335,7 +339,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             EventArgs e)
         {
             IBnLogging newLogging = m_Configuration.Loggings.Add(ProtocolType.LIN);
-            CANLogging addLINLoggerControl = new CANLogging(newLogging);
+            using CANLogging addLINLoggerControl = new CANLogging(newLogging);
             if (addLINLoggerControl.ShowDialog() != DialogResult.OK)
             {
                 ((Loggings)m_Configuration.Loggings).Remove(newLogging);
@@ -369,7 +373,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             Object sender,
             EventArgs e)
         {
-            ConfigureMonitoringSettings configureMonitoring = new ConfigureMonitoringSettings(m_Configuration);
+            using ConfigureMonitoringSettings configureMonitoring = new ConfigureMonitoringSettings(m_Configuration);
             configureMonitoring.ShowDialog();
         }
 

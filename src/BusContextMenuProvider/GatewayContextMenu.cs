@@ -32,6 +32,14 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             set
             {
                 m_Gateway = value as IBnGateway;
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+                foreach (ToolStripItem item in new System.Collections.ArrayList(Items))
+                {
+                    item.Dispose();
+                }
                 Items.Clear();
                 InitializeComponent();
                 InitMenuItems();

@@ -118,7 +118,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnMenuAddFilter(object sender, EventArgs e)
         {
-            FilterSettingDialog dlgAddFilter = new FilterSettingDialog(m_Controller, DialogMode.Add);
+            using FilterSettingDialog dlgAddFilter = new FilterSettingDialog(m_Controller, DialogMode.Add);
             dlgAddFilter.ShowDialog();
         }
 
@@ -164,7 +164,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 IBnLogging logging = m_Controller.Loggings.Add(ProtocolType.LIN);
 
-                CANLogging canLogging = new CANLogging(logging);
+                using CANLogging canLogging = new CANLogging(logging);
                 DialogResult dlgResult = canLogging.ShowDialog();
 
                 if (dlgResult != DialogResult.OK)
@@ -202,6 +202,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             set
             {
                 m_Controller = value as IBnController;
+                foreach (ToolStripItem item in new System.Collections.ArrayList(Items))
+                {
+                    item.Dispose();
+                }
                 Items.Clear();
 
                 InitializeComponent();

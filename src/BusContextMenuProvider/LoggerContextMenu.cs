@@ -154,13 +154,17 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
             }
 
-            if ((0 < lastpointindex) && (lastpointindex < logFilePath.Length))
+            if ((lastindex < lastpointindex) && (lastpointindex < logFilePath.Length))
             {
                 String extreceived = logFilePath.Substring(lastpointindex);
                 if (string.Compare(extreceived, m_CsvExt, true) != 0)
                 {
                     statusextension = false;
                 }
+            }
+            else
+            {
+                statusextension = false;
             }
 
             if (pathExists)
@@ -223,7 +227,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnEditLoggerClick(object sender, EventArgs e)
         {
-            CANLogging logging = new CANLogging(m_Logging);
+            using CANLogging logging = new CANLogging(m_Logging);
             logging.ShowDialog();
         }
 

@@ -76,7 +76,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnMenuConfigureMonitoringSettingsClick(object sender, EventArgs e)
         {
-            MonitorConfigureMonitoringSettings dlg = new MonitorConfigureMonitoringSettings(m_Monitor.HostMonitoringOptions);
+            using MonitorConfigureMonitoringSettings dlg = new MonitorConfigureMonitoringSettings(m_Monitor.HostMonitoringOptions);
             dlg.ShowDialog();
         }
 

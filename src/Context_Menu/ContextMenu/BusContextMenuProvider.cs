@@ -142,7 +142,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 if (m_Database != null)
                 {
-                    SaveFileDialog dialog = new SaveFileDialog();
+                    using SaveFileDialog dialog = new SaveFileDialog();
                     dialog.Title = SaveXmlDialogTitle;
                     dialog.Filter = SaveXmlFilter;
                     dialog.DefaultExt = SaveXmlExt;
@@ -157,7 +157,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             catch (Exception ex)
             {
-                ErrorHandler.SetStackTraceMessage("Error....:Error exporting database to XML " + ex.StackTrace);
+                ErrorHandler.SetStackTraceMessage("Error....:Error exporting database to XML " + ex.Message + ex.StackTrace);
+                ErrorHandler.ShowError(Convert.ToInt32(CommonError.UNEXPECTED_ERROR), DialogFormat.OkOnly, ex.Message);
             }
         }
 
@@ -193,7 +194,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             if (ConfigurationHelper.CanAddMessage(m_Database))
             {
-                UDDBWizard wizard = new UDDBWizard(m_Database);
+                using UDDBWizard wizard = new UDDBWizard(m_Database);
                 wizard.ShowDialog();
             }
             else

@@ -238,7 +238,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnMenuAddFilter(object sender, EventArgs e)
         {
-            FilterSettingDialog filterSetting = new FilterSettingDialog(m_Controller, DialogMode.Add);
+            using FilterSettingDialog filterSetting = new FilterSettingDialog(m_Controller, DialogMode.Add);
             filterSetting.ShowDialog();
         }
 
@@ -247,7 +247,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             IBnReplay replay = new Replay();
             replay.Parent = m_Controller;
 
-            ReplayDialog replaySetting = new ReplayDialog(replay);
+            using ReplayDialog replaySetting = new ReplayDialog(replay);
             if (replaySetting.ShowDialog() == DialogResult.OK)
             {
                 ((ArrayList)((m_Controller.Replays) as Replays)).Add(replay);
@@ -286,7 +286,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             //Create a new logging and add it to the controller if possible
             IBnLogging logging = m_Controller.Loggings.Add(ProtocolType.CAN);            
 
-            CANLogging loggingDlg = new CANLogging(logging);
+            using CANLogging loggingDlg = new CANLogging(logging);
 
             DialogResult result = loggingDlg.ShowDialog();
             if (result != DialogResult.OK)
@@ -303,7 +303,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnAddDatabse(object sender, EventArgs e)
         {
-            UDDBWizard uddbWizard = new UDDBWizard(m_Controller);
+            using UDDBWizard uddbWizard = new UDDBWizard(m_Controller);
             ((Form)uddbWizard).ShowDialog();
         }
 

@@ -91,7 +91,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
             }
             IBnCANMessage canMessage = internalMessage as IBnCANMessage;
-            if (!canMessage.Active)
+            if (canMessage != null && busconfiguration != null && !canMessage.Active)
             {
                 toolStripOpenTXLayout.Enabled = false;
                 toolStripCloseTXLayout.Enabled = busconfiguration.LayoutGenerator.IsTXViewVisible(internalMessage);
@@ -112,7 +112,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         void OnConfigureTXMsgClick(object sender, EventArgs e)
         {
-            UDDBWizard uifWizard = new UDDBWizard(m_message);
+            using UDDBWizard uifWizard = new UDDBWizard(m_message);
             uifWizard.ShowDialog();
         }
 
@@ -173,6 +173,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             set
             {
                 m_message = value as IBnMessage;
+                foreach (ToolStripItem item in new System.Collections.ArrayList(Items))
+                {
+                    item.Dispose();
+                }
                 this.Items.Clear();
                 // Init the items of the context menu
                 InitializeComponent();

@@ -129,6 +129,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 finally
                 {
                     this.Cursor = cursor;
+                    this.UseWaitCursor = false;
                 }
 
             }
@@ -136,7 +137,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnMenuEditReplayClick(object sender, EventArgs e)
         {
-            ReplayDialog dlg = new ReplayDialog(m_replaySettings);
+            using ReplayDialog dlg = new ReplayDialog(m_replaySettings);
             dlg.ShowDialog();
         }
 

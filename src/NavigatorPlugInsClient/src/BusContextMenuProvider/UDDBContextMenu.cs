@@ -84,7 +84,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 if (m_database != null)
                 {
-                    SaveFileDialog exportDlg = new SaveFileDialog();
+                    using SaveFileDialog exportDlg = new SaveFileDialog();
                     exportDlg.Title = SaveXmlDialogTitle;
                     exportDlg.Filter = SaveXmlFilter;
                     exportDlg.DefaultExt = SaveXmlExt;
@@ -98,7 +98,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             catch (Exception ex)
             {
-                ErrorHandler.SetStackTraceMessage("Error....:Error exporting database to XML " + ex.StackTrace);
+                ErrorHandler.SetStackTraceMessage("Error....:Error exporting database to XML " + ex.Message + ex.StackTrace);
+                ErrorHandler.ShowError(Convert.ToInt32(CommonError.UNEXPECTED_ERROR), DialogFormat.Small, ex.Message);
             }
         }
 
@@ -106,7 +107,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             if (ConfigurationHelper.CanAddMessage(m_database))
             {
-                UDDBWizard uifWizard = new UDDBWizard(m_database);
+                using UDDBWizard uifWizard = new UDDBWizard(m_database);
                 uifWizard.ShowDialog();
             }
             else
@@ -118,7 +119,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         void OnUpdateDatabaseClick(object sender, EventArgs e)
         {
-            UDDBWizard uifWizard = new UDDBWizard(m_database, WizardFlows.UpdateDatabase);
+            using UDDBWizard uifWizard = new UDDBWizard(m_database, WizardFlows.UpdateDatabase);
             uifWizard.ShowDialog();
         }
         #region IContextMenuStrip Members

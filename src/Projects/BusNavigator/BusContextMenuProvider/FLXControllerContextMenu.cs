@@ -109,7 +109,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
 
                 // FlexRay
-                FlexRayFilterSettingDialog filterDialog = new FlexRayFilterSettingDialog(m_Controller, ProtocolType.FLEXRAY, DialogMode.Add, out showGui);
+                using FlexRayFilterSettingDialog filterDialog = new FlexRayFilterSettingDialog(m_Controller, ProtocolType.FLEXRAY, DialogMode.Add, out showGui);
                 if (showGui)
                     filterDialog.ShowDialog();
             }
@@ -154,7 +154,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
             if (newMonitor != null)
             {
-                MonitorConfigureMonitoringSettings monitoringSettingsDlg =
+                using MonitorConfigureMonitoringSettings monitoringSettingsDlg =
                     new MonitorConfigureMonitoringSettings(newMonitor.HostMonitoringOptions);
 
                 DialogResult result = monitoringSettingsDlg.ShowDialog();

@@ -348,14 +348,14 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private void OnMenuAddFilter(object sender, EventArgs e)
         {
-            FilterSettingDialog filterSetting = new FilterSettingDialog(m_Hardware, DialogMode.Add);
+            using FilterSettingDialog filterSetting = new FilterSettingDialog(m_Hardware, DialogMode.Add);
             filterSetting.ShowDialog();
         }
 
         private void OnMenuAddUnfilterdLoggerClick(object sender, EventArgs e)
         {
             IBnLogging logging = m_Hardware.Loggings.Add((m_Hardware as IHardwareInternal).HardwareType);
-            CANLogging logginForm = new CANLogging( logging );
+            using CANLogging logginForm = new CANLogging( logging );
             DialogResult result = logginForm.ShowDialog();
             if (result != DialogResult.OK)
             {
@@ -445,7 +445,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 FilterSettingDialog filterSetting;
                 if ((m_monitorFilter as IMonitoringFilterInternal).ProtocolType == ProtocolType.FLEXRAY)
                 {
-                    new FlexRayFilterSettingDialog(m_monitorFilter, ProtocolType.FLEXRAY, DialogMode.Edit, out bool canEdit).ShowDialog();
+                    using FlexRayFilterSettingDialog flexRayFilterSetting = new FlexRayFilterSettingDialog(m_monitorFilter, ProtocolType.FLEXRAY, DialogMode.Edit, out bool canEdit);
+                    flexRayFilterSetting.ShowDialog();
                     return;
                 }
                 if (m_monitorFilter.Parent is IBnHardware)
@@ -464,7 +465,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 {
                     return;
                 }
-                filterSetting.ShowDialog();
+                using (filterSetting)
+                {
+                    filterSetting.ShowDialog();
+                }
             }
             catch
             {
@@ -503,7 +507,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
             IBnLogging logging = m_monitorFilter.Loggings.Add((m_monitorFilter as IMonitoringFilterInternal).ProtocolType);
 
-            CANLogging logginForm = new CANLogging(logging);
+            using CANLogging logginForm = new CANLogging(logging);
             DialogResult result = logginForm.ShowDialog();
             if (result != DialogResult.OK)
             {
@@ -515,14 +519,14 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             if (m_monitorFilter.Parent is IBnHardware && !ConfigurationHelper.IsLINMonitoringSupported(m_monitorFilter.Parent as IHardwareInternal))
             {
-                ErrorHandler.ShowError((int)(CommonError.DsUiAddLoggerForLINNotSupported), DialogFormat.Ok);
+                ErrorHandler.ShowError((int)(CommonError.MonitorChannelIsNotSupported), DialogFormat.Ok);
                 return;
             }
             else if (m_monitorFilter.Parent is IBnController &&
                 !ConfigurationHelper.IsLINMonitoringSupported((m_monitorFilter.Parent as IBnController).Parent as IHardwareInternal))
             {
                 // controller parent is hardware and check whether the monitoring is supported for hardware.
-                ErrorHandler.ShowError((int)(CommonError.DsUiAddLoggerForLINNotSupported), DialogFormat.Ok);
+                ErrorHandler.ShowError((int)(CommonError.MonitorChannelIsNotSupported), DialogFormat.Ok);
                 return;
             }
             m_monitorFilter.Monitor.ViewVisible = true;

@@ -74,7 +74,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         }
         private void OnMenuAddFilter(object sender, EventArgs e)
         {
-            FilterSettingDialog filterDialog = new FilterSettingDialog(this.m_Hardware, BusConfigurationDocument.DialogMode.Add);
+            using FilterSettingDialog filterDialog = new FilterSettingDialog(this.m_Hardware, BusConfigurationDocument.DialogMode.Add);
             filterDialog.ShowDialog();
         }
         private void OnMenuAddUnfilterdLoggerClick(object sender, EventArgs e)
@@ -85,7 +85,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 return;
             }
             IBnLogging log = this.m_Hardware.Loggings.Add((this.m_Hardware as BusConfigurationDocument.IHardwareInternal).HardwareType);
-            CANLogging logDialog = new CANLogging(log);
+            using CANLogging logDialog = new CANLogging(log);
             DialogResult result = logDialog.ShowDialog();
 
             if(result != DialogResult.OK)
