@@ -157,14 +157,15 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 {
                     Assert.Equal("Replay_1 : Edit Replay", form.Text);
                     Assert.Equal(CsvFile, Host.Find<Control>(form, "txtLogFile").Text);
-                    Set(form, "txtReplayName", "Night run");
+                    Set(form, "txtReplayName", " Night run ");
+                    Set(form, "txtLogFile", CsvFile + " ");
                     Host.Find<RadioButton>(form, "rdbtnInterval").Checked = true;
                     Set(form, "txtInterval", "2.5");
                     Host.Press(form, "btnOK");
                 });
                 Assert.True(host.Provider.HandleDoubleClick(host.Replay));
-                Assert.Equal(new object[] { "Night run", RepeatType.RepeatInterval, 2.5, 1 },
-                    new object[] { host.Replay.Name, host.Replay.RepeatType, host.Replay.Duration, host.Config.UpdateCount });
+                Assert.Equal(new object[] { "Night run", CsvFile, RepeatType.RepeatInterval, 2.5, 1 },
+                    new object[] { host.Replay.Name, host.Replay.FilePath, host.Replay.RepeatType, host.Replay.Duration, host.Config.UpdateCount });
             }
         }
 
@@ -190,8 +191,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                     Refused(host, form, "btnOK", code);
                 });
                 host.Provider.HandleDoubleClick(host.Replay);
-                Assert.Equal(new object[] { "Replay_1", CsvFile, 1, 1.0, false },
-                    new object[] { host.Replay.Name, host.Replay.FilePath, host.Replay.NumberOfPasses, host.Replay.Duration, host.Replay.IsEditing });
+                Assert.Equal(new object[] { "Replay_1", CsvFile, RepeatType.RepeatPasses, 1, 1.0, false },
+                    new object[] { host.Replay.Name, host.Replay.FilePath, host.Replay.RepeatType, host.Replay.NumberOfPasses, host.Replay.Duration, host.Replay.IsEditing });
             }
         }
 

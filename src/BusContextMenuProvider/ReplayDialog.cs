@@ -51,6 +51,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private torneTec.BusNavigator.BusConfigurationDocument.DialogMode m_dialogMode = DialogMode.Add;
         private IBnReplay m_ReplaySettings = null;
         private bool m_bIsReplaySettingsModified = false;
+        private RepeatType m_InitialRepeatType;
         #endregion constants
      
         /// <summary>
@@ -280,6 +281,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
 
             m_ReplaySettings = replaySettings;
+            m_InitialRepeatType = replaySettings.RepeatType;
 
             InitializeComponent();
             InitForm();
@@ -393,13 +395,17 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         }
 
         /// <summary>
-        /// Exits Edit Mode however the dialog is closed without OK
+        /// Closed without OK: takes back the repeat type that the radio buttons set and exits Edit Mode
         /// </summary>
         /// <param name="e"></param>
         protected override void OnFormClosed( FormClosedEventArgs e )
         {
-            if (m_dialogMode == DialogMode.Edit && DialogResult != DialogResult.OK)
-                ((m_ReplaySettings) as IReplayInternal).IsEditing = false;
+            if (DialogResult != DialogResult.OK)
+            {
+                m_ReplaySettings.RepeatType = m_InitialRepeatType;
+                if (m_dialogMode == DialogMode.Edit)
+                    ((m_ReplaySettings) as IReplayInternal).IsEditing = false;
+            }
 
             base.OnFormClosed( e );
         }
@@ -444,8 +450,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// </summary>
         private void SetSettings() 
         {
-            m_ReplaySettings.FilePath = txtLogFile.Text;
-            (m_ReplaySettings as IReplayInternal).Name = txtReplayName.Text;
+            m_ReplaySettings.FilePath = txtLogFile.Text.Trim();
+            (m_ReplaySettings as IReplayInternal).Name = txtReplayName.Text.Trim();
+            // the repeat type that the radio buttons show, as closing the dialog may have taken it back
+            m_ReplaySettings.RepeatType = rdbtnPasses.Checked ? RepeatType.RepeatPasses : rdbtnInterval.Checked ? RepeatType.RepeatInterval : RepeatType.AutoRepeat;
 
             if( txtPasses.Enabled == true ) 
             {
