@@ -157,7 +157,6 @@ namespace torneTec.BusNavigator.BusContextMenuProvider.Tests
                 Host.OnDialog<FilterSettingDialog>(f =>
                 {
                     Drag(f, "Range", belowRows: true);
-                    Drag(f, host.CanRx, belowRows: true);
                     Drag(f, host.CanRx);
                     Grid(f).ClearSelection(); // as a cell edit does
                     Drag(f, host.CanTx);
