@@ -38,15 +38,15 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             toolStripShowTXMsgs.Click += OnMenuShowOnlyTXMessages;
             toolStripShowRXMsgs.Click += OnMenuShowOnlyRXMessages;
 
-            bool isPadaCAN = (ConfigurationHelper.GetParent<IBnBusConfiguration>(m_Controller).SystemType == SystemType.PADAC);
+            bool isPadac = (ConfigurationHelper.GetParent<IBnBusConfiguration>(m_Controller).SystemType == SystemType.PADAC);
 
             toolStripSeparator1.Visible = false;
-            toolStripSeparator.Visible = isPadaCAN;
-            toolStripAddUnfilteredMonitor.Visible = isPadaCAN;
-            toolStripAddUnfilteredLogger.Visible = isPadaCAN;
-            toolStripAddFilter.Visible = isPadaCAN;
-            toolStripDeleteAllFilters.Visible = isPadaCAN;
-            toolStripSeperator.Visible = isPadaCAN;
+            toolStripSeparator.Visible = isPadac;
+            toolStripAddUnfilteredMonitor.Visible = isPadac;
+            toolStripAddUnfilteredLogger.Visible = isPadac;
+            toolStripAddFilter.Visible = isPadac;
+            toolStripDeleteAllFilters.Visible = isPadac;
+            toolStripSeperator.Visible = isPadac;
 
             UpdateMenuSettings();
         }
@@ -96,7 +96,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// </summary>
         private void OnMenuAddFilter(object sender, EventArgs e)
         {
-            bool showGui;
+            bool canAdd;
             bool shouldAdd = true;
             IBnHardware parentHardware = ConfigurationHelper.GetParent<IBnHardware>(m_Controller);
             if (parentHardware != null)
@@ -109,8 +109,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
 
                 // FlexRay
-                using FlexRayFilterSettingDialog filterDialog = new FlexRayFilterSettingDialog(m_Controller, ProtocolType.FLEXRAY, DialogMode.Add, out showGui);
-                if (showGui)
+                using FlexRayFilterSettingDialog filterDialog = new FlexRayFilterSettingDialog(m_Controller, ProtocolType.FLEXRAY, DialogMode.Add, out canAdd);
+                if (canAdd)
                     filterDialog.ShowDialog();
             }
         }

@@ -523,7 +523,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private void DoFlexRayFrameDragging(Automation.Internal.IBnFlexRayFrame flexRayFrame)
         {
             InsertNewRow();
-            var firstTiming = ((BusConfigurationDocument.FLEXRAY.FlexRayFrame)flexRayFrame).FrameTriggerings.SelectMany(a => a.FrameTimings, (a, b) => b).First();
+            var firstTiming = ((BusConfigurationDocument.FLEXRAY.FlexRayFrame)flexRayFrame).FrameTriggerings.SelectMany(triggering => triggering.FrameTimings, (triggering, timing) => timing).First();
             dgvFilterSettings.Rows[m_DroppedRowIndex].Cells[0].Value = flexRayFrame.Name;
             dgvFilterSettings.Rows[m_DroppedRowIndex].Cells[0].Tag = flexRayFrame;
             dgvFilterSettings.Rows[m_DroppedRowIndex].Cells[1].Value = Automation.FilterConditionType.Frame.ToString();
@@ -581,16 +581,16 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     Filter.FlexRayFilterConditions.Clear();
                     Filter.FlexRayFilterConditions.Parent = Filter;
                     Filter.Name = txtFilterName.Text.Trim();
-                    System.Collections.ArrayList _alGridItems = new System.Collections.ArrayList(_hashTableGridItem.Values.Count);
+                    System.Collections.ArrayList gridItems = new System.Collections.ArrayList(_hashTableGridItem.Values.Count);
                     foreach (DSFlexRayFilterItemData item in _hashTableGridItem.Values)
                     {
-                        _alGridItems.Add(item);
+                        gridItems.Add(item);
                     }
-                    for (int rowCount = _alGridItems.Count - 1; rowCount >= 0; rowCount--)
+                    for (int index = gridItems.Count - 1; index >= 0; index--)
                     {
                         try
                         {
-                            DSFlexRayFilterItemData filterItemData = _alGridItems[rowCount] as DSFlexRayFilterItemData;
+                            DSFlexRayFilterItemData filterItemData = gridItems[index] as DSFlexRayFilterItemData;
                             if (null != filterItemData)
                             {
                                 CreateFilterCondition(filterItemData);
@@ -813,8 +813,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                         m_RowLevelValidations.Add(rowIndex, buildErrorField);
                         buildErrorField = null;
                     }
-                    paramValues = null;
-                    return paramValues;
+                    return null;
                 }
             }
             catch (OverflowException)
@@ -870,7 +869,6 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private Internal.TriState GetNullFrameValue(int rowIndex)
         {
             string strValue = "*";
-            Internal.TriState nullFrame = Internal.TriState.x;
             if (dgvFilterSettings.Rows.Count >= rowIndex)
             {
                 DataGridViewRow dgRow = dgvFilterSettings.Rows[rowIndex];
@@ -880,8 +878,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
                 strValue = Convert.ToString(dgRow.Cells["colNullFrame"].EditedFormattedValue);
             }
-            nullFrame = GetTriStateValue(strValue);
-            return nullFrame;
+            return GetTriStateValue(strValue);
         }
         private Automation.FilterConditionBehavior GetFilterMode(int rowIndex)
         {
@@ -950,35 +947,35 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         }
         private bool IsIdentifierStringValid(string identifierValue)
         {
-            bool isValid1 = true;
-            bool isValid2 = true;
+            bool isValid = true;
+            bool isValidString = true;
 
             System.Text.RegularExpressions.Regex decRegex = new System.Text.RegularExpressions.Regex("(^-\\d+)|(^\\d+-\\d+)");
             System.Text.RegularExpressions.Regex hexaRegex = new System.Text.RegularExpressions.Regex("(^0x[A-Fa-f0-9]+-0x[A-Fa-f0-9]+)");
 
             if (!(decRegex.IsMatch(identifierValue) || hexaRegex.IsMatch(identifierValue)))
             {
-                isValid1 = false;
+                isValid = false;
             }
 
             string[] valuesArr = null;
             bool fromValueIsValid = false;
             bool toValueIsValid = false;
-            if (isValid1 && string.Compare(identifierValue, string.Empty, true) != 0)
+            if (isValid && string.Compare(identifierValue, string.Empty, true) != 0)
             {
                 valuesArr = identifierValue.Split('-');
                 if (null != valuesArr)
                 {
-                    isValid2 = (valuesArr.Length == 2) ? true : false;
+                    isValidString = (valuesArr.Length == 2) ? true : false;
                 }
                 else
                 {
-                    isValid2 = false;
+                    isValidString = false;
                 }
                 fromValueIsValid = IsNumeric(valuesArr[0]);
                 toValueIsValid = IsNumeric(valuesArr[1]);
             }
-            if (isValid1 && isValid2 && fromValueIsValid && toValueIsValid)
+            if (isValid && isValidString && fromValueIsValid && toValueIsValid)
             {
                 return true;
             }
@@ -1368,7 +1365,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             else if (e.Control is DataGridViewTextBoxEditingControl)
             {
-                _editingTextControlValue = ((DataGridViewTextBoxEditingControl)e.Control).Text;
+                _editingTextControlValue = e.Control.Text;
                 if (null != _textBox)
                 {
                     _textBox.TextChanged -= OntbTextChanged;
@@ -1403,10 +1400,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
 
         private int CheckRowSelectionStatus()
         {
-            bool firstSelRow = false;
+            bool singleGridRow = false;
             bool firstRow = false;
-            bool secondSelRow = false;
-            bool lastSelRow = false;
+            bool lastGridRow = false;
+            bool blankGridRow = false;
             bool selectedInBetween = false;
             DataGridViewSelectedRowCollection rows = dgvFilterSettings.SelectedRows;
             bool nextRowSelected = false;
@@ -1417,7 +1414,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 if (selectedrows.Index == 0 && dgvFilterSettings.Rows.Count == 2)
                 {
-                    firstSelRow = true;
+                    singleGridRow = true;
                 }
                 else if (selectedrows.Index == 0)
                 {
@@ -1425,11 +1422,11 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
                 else if (selectedrows.Index == (dgvFilterSettings.Rows.Count - 2))
                 {
-                    secondSelRow = true;
+                    lastGridRow = true;
                 }
                 else if (selectedrows.Index == dgvFilterSettings.Rows.GetLastRow(DataGridViewElementStates.None))
                 {
-                    lastSelRow = true;
+                    blankGridRow = true;
                 }
                 else
                 {
@@ -1471,11 +1468,11 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
                 return status;
             }
-            if (firstRow && secondSelRow && dgvFilterSettings.SelectedRows.Count == (dgvFilterSettings.Rows.Count - 1))
+            if (firstRow && lastGridRow && dgvFilterSettings.SelectedRows.Count == (dgvFilterSettings.Rows.Count - 1))
             {
                 return 0;
             }
-            if (firstRow && secondSelRow)
+            if (firstRow && lastGridRow)
             {
                 return 5;
             }
@@ -1483,15 +1480,15 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 return 2;
             }
-            if (secondSelRow)
+            if (lastGridRow)
             {
                 return 3;
             }
-            if (firstSelRow)
+            if (singleGridRow)
             {
                 return 0;
             }
-            if (lastSelRow)
+            if (blankGridRow)
             {
                 return 1;
             }
