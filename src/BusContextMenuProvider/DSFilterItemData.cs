@@ -14,7 +14,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private uint m_IdentifierRangeFrom;
         private uint m_IdentifierRangeTo;
         private ushort m_FilterPriority;
-        private Direction m_MessageDirection;
+        private Direction m_FilterDirection;
         private FilterConditionBehavior m_FilterMode;
         private bool m_bIsFilterItemDirty;
         private string m_ControllerName = string.Empty;
@@ -85,11 +85,11 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             get
             {
-                return this.m_MessageDirection;
+                return this.m_FilterDirection;
             }
             set
             {
-                this.m_MessageDirection = value;
+                this.m_FilterDirection = value;
             }
         }
 

@@ -135,7 +135,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                if (value != null)
                {
-                    DSFilterItemData[] newFilterItemData = (DSFilterItemData[])value;
+                    DSFilterItemData[] newFilterItemData = value;
                     this.m_FilterItemData.Clear();
 
                     for (int i=0 ; i < newFilterItemData.Length; i++)

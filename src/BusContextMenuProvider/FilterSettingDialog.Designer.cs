@@ -20,7 +20,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             base.Dispose(disposing);
         }
 
-        #region Windows Designer GeneratedForm code
+        #region Windows Form Designer generated code
         private void InitializeComponent()
 		{
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FilterSettingDialog));

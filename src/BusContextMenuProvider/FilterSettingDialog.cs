@@ -327,7 +327,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     ArrayList filterItemData = new ArrayList(m_GridItem.Values.Count);
                     foreach (DSFilterItemData dsFilterItem in m_GridItem.Values)
                     {
-                        filterItemData.Insert((int)dsFilterItem.FilterPriority, dsFilterItem);
+                        filterItemData.Insert(dsFilterItem.FilterPriority, dsFilterItem);
                     }
                     for (int index = 0; index < filterItemData.Count; index++)
                     {
@@ -382,11 +382,11 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             else if (nodetype is IBnNetworkNode)
             {
-                DoECUDragiing(nodetype as IBnNetworkNode, e);
+                DoECUDragging(nodetype as IBnNetworkNode, e);
             }
             else if (nodetype.ToString() == "Range")
             {
-                DoRangeDragiing();
+                DoRangeDragging();
             }
             else
             {
@@ -397,7 +397,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// <summary>
         /// ECU range dragging/dropping
         /// </summary>
-        private void DoRangeDragiing()
+        private void DoRangeDragging()
         {
             if (m_DroppedRowIndex == -1)
             {
@@ -420,7 +420,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 msgDetails = (msgDetails as IAliasBusMessage).InternalMessage as IBnMessage;
             }
-            DoECUDragiing(msgDetails, e);
+            DoECUDragging(msgDetails, e);
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// </summary>
         /// <param name="objDetails">dragged file details</param>
         /// <param name="e">drag event</param>
-        private void DoECUDragiing(object objDetails, DragEventArgs e)
+        private void DoECUDragging(object objDetails, DragEventArgs e)
         {
             if ((m_DroppedRowIndex != -1) && (e.Effect == DragDropEffects.All))
             {
@@ -625,7 +625,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     m_IsGridDirty = dgvFilterSettings.IsCurrentRowDirty;
                 }
                 filterItemData.IsFilterItemDirty = dgvFilterSettings.IsCurrentRowDirty;
-                filterItemData.FilterItemName = (object)(dgvFilterSettings.Rows[e.RowIndex].Cells[0].Tag);
+                filterItemData.FilterItemName = dgvFilterSettings.Rows[e.RowIndex].Cells[0].Tag;
             }
             //Validate Range Identifer.
             if (string.Compare(dgvFilterSettings.Rows[e.RowIndex].Cells[2].EditedFormattedValue.ToString().Trim(),
@@ -951,8 +951,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// <returns>unique ID</returns>
         private uint GetCANUniqueID(string controllerName, ref DSFilterItemData filterItemData)
         {
-            uint controllerNWType = 1; //Invalid type 
-            return controllerNWType;
+            return 1; //Invalid type
         }
 
         /// <summary>
@@ -1730,7 +1729,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             else if (e.Control is DataGridViewTextBoxEditingControl)
             {
-                m_EditingTextControlValue = ((DataGridViewTextBoxEditingControl)e.Control).Text;
+                m_EditingTextControlValue = e.Control.Text;
                 if (m_textBox != null)
                 {
                     m_textBox.TextChanged -= new System.EventHandler(this.OntbTextChanged);
@@ -1774,7 +1773,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// <summary>
         /// Row selection status was checked
         /// </summary>
-        /// <returns>index</returns>
+        /// <returns>status</returns>
         private int CheckRowSelectionStatus()
         {
             bool singleGridRow = false;
@@ -1785,7 +1784,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             DataGridViewSelectedRowCollection gridRows = dgvFilterSettings.SelectedRows;
             bool prevRow = false;
             bool nextRow = false;
-            int index = -1;
+            int status = -1;
             foreach (DataGridViewRow gridRow in gridRows)
             {
                 //Condition to check if the row is first and has only two elements in it.
@@ -1810,21 +1809,21 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     midGridRow = true;
                     if ((dgvFilterSettings.Rows[gridRow.Index - 1].Selected) && (dgvFilterSettings.Rows[gridRow.Index + 1].Selected))
                     {
-                        index = 0; //Row is selected from range of rows
+                        status = 0; //Row is selected from range of rows
                     }
                     else if (dgvFilterSettings.Rows[gridRow.Index - 1].Selected)
                     {
-                        index = 2;
+                        status = 2;
                         nextRow = true;
                     }
                     else if (dgvFilterSettings.Rows[gridRow.Index + 1].Selected)
                     {
-                        index = 3;
+                        status = 3;
                         prevRow = true;
                     }
                     else
                     {
-                        index = 5;
+                        status = 5;
                         break;
                     }
                 }
@@ -1847,7 +1846,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 }
                 else
                 {
-                    return index;
+                    return status;
                 }
             }
             if (firstGridRow)
@@ -1874,7 +1873,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 return 1;
             }
-            return index;
+            return status;
         }
 
         /// <summary>

@@ -281,20 +281,20 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             //work around, as automation always gives LIN protocol type for LIN messages
             BusType busType = (message.ProtocolType == ProtocolType.LIN) ? BusType.LIN : BusType.CAN;
-            bool key = true;
+            bool nodeExists = true;
             string tag = "";
 
             if (busType == BusType.LIN)
             {
                 tag = (message as ILINMessageInternal).ToString("d");
-                key = ecuNode.Nodes.ContainsKey(tag);
+                nodeExists = ecuNode.Nodes.ContainsKey(tag);
             }
             else if (busType == BusType.CAN)
             {
                 tag = (message as IMessageInternal).ToString("d");
-                key = ecuNode.Nodes.ContainsKey(tag);
+                nodeExists = ecuNode.Nodes.ContainsKey(tag);
             }
-            if (!key)
+            if (!nodeExists)
             {
                 if (message.MessageType == MessageType.Event || message.MessageType == MessageType.ECUEvent ||
                     (message.MessageType == MessageType.ICCPDAQ && (message as IBnCANMessage).Active))
@@ -333,7 +333,6 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             eventRangeRootNode.Tag = "Range";
             eventRootNode.Nodes.AddRange(new TreeNode[] { eventRangeRootNode });
             TreeNode ecuRootNode = new TreeNode();
-            ecuRootNode = new TreeNode();
             ecuRootNode.Name = "Nodes";
             ecuRootNode.Text = "Nodes";
             ecuRootNode.Tag = InvalidNodeForSelection;
