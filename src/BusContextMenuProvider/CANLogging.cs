@@ -27,7 +27,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private const string DurationToolTipInfo = "Duration shall be in range of 1 to 50400.";
         private const string m_CsvExt = ".csv";
         private const string m_CSVFilterText = "CSV (Comma delimited) (*.csv)|*.csv";
-        private const string STR_DOUBLE_SLASH = @"\";
+        private const string STR_BACKSLASH = @"\";
 
         #endregion
         #region Memebers
@@ -79,7 +79,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     Text = connectableName + Colon + AddLogger;
 
                 else if (m_dialogMode == DialogMode.Edit)
-                    Text = Text = (m_Logging as ILoggingInternal).Name + Colon + EditLogger;
+                    Text = (m_Logging as ILoggingInternal).Name + Colon + EditLogger;
             }
             // Unfiltered Loggers
             else if (parent is IBnBusConfiguration)
@@ -147,8 +147,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         {
             if (!chkBoxContinuousLogging.Checked)
             {
-                string szDuration = txtDuration.Text;
-                m_Logging.Duration = Convert.ToDouble(szDuration, CultureInfo.InvariantCulture);
+                m_Logging.Duration = Convert.ToDouble(txtDuration.Text, CultureInfo.InvariantCulture);
             }
 
             //set Logging Name
@@ -288,7 +287,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         /// <returns></returns>
         private bool IsLogNameValid()
         {
-            bool bIsValidFile = true;
+            bool bIsLogNameValid = true;
             //
             //This should be a valid and unique name
             //
@@ -297,10 +296,10 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 ErrorHandler.ShowError(1149, DialogFormat.OK, null);
                 txtLoggerName.Focus();
-                bIsValidFile = false;
+                bIsLogNameValid = false;
             }
 
-            return bIsValidFile;
+            return bIsLogNameValid;
         }
 
         /// <summary>
@@ -321,7 +320,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             else
             {
                 //Validating specified file name
-                int nLastindexSlash = szLoggingFileName.LastIndexOf(STR_DOUBLE_SLASH);
+                int nLastindexSlash = szLoggingFileName.LastIndexOf(STR_BACKSLASH);
                 if (nLastindexSlash > -1)
                 {
                     string szFileNameString = szLoggingFileName.Substring(nLastindexSlash + 1);
@@ -376,7 +375,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
             else
             {
-                ConfigurationHelper.IsLogFileRegistered(m_Logging, txtLogFileName.Text.ToString(), !(chkBoxActiveLogging.Checked));
+                ConfigurationHelper.IsLogFileRegistered(m_Logging, txtLogFileName.Text, !(chkBoxActiveLogging.Checked));
                 txtLogFileName.Text = szLoggingFileName.Trim();
             }
 

@@ -474,7 +474,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     {
                         this.m_CANRingBufferValue = (double)this.spinValueCAN.Value;
                     }
-                    spinValueCAN.Maximum = 15;
+                    spinValueCAN.Maximum = new decimal(MaxTimeBufferValue);
                     spinValueCAN.Minimum = new decimal(MinTimeBufferValue);
                     spinValueCAN.DecimalPlaces = 2;
                     spinValueCAN.Increment = new decimal(0.5);
@@ -521,7 +521,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                     {
                         this.m_LINRingBufferValue = (double)this.spinValueLIN.Value;
                     }
-                    spinValueLIN.Maximum = 15;
+                    spinValueLIN.Maximum = new decimal(MaxTimeBufferValue);
                     spinValueLIN.Minimum = new decimal(MinTimeBufferValue);
                     spinValueLIN.DecimalPlaces = 2;
                     spinValueLIN.Increment = new decimal(0.5);
@@ -719,7 +719,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             }
         }
 
-        #region region#Windows Form Designer generated code
+        #region Windows Form Designer generated code
 
         /// <summary>
         /// Clean up any resources that are being used.
@@ -1012,7 +1012,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             //
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add((tabControlMonitoringSettings));
+            this.Controls.Add(tabControlMonitoringSettings);
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -1039,6 +1039,6 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             this.groupBox4.PerformLayout();
             this.ResumeLayout(false);
         }
-        #endregion region#Windows Form Designer generated code
+        #endregion
     }
 }

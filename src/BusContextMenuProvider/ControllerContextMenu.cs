@@ -304,7 +304,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         private void OnAddDatabse(object sender, EventArgs e)
         {
             using UDDBWizard uddbWizard = new UDDBWizard(m_Controller);
-            ((Form)uddbWizard).ShowDialog();
+            uddbWizard.ShowDialog();
         }
 
         #region IContextMenuStrip Members

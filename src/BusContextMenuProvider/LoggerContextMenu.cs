@@ -22,7 +22,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
         #endregion
 
         private const string m_CsvExt = ".csv";
-        private const string STR_DOUBLE_SLASH = @"\";
+        private const string STR_BACKSLASH = @"\";
         private const string STR_FULL_STOP = ".";
         private Regex m_regex = new Regex(@"^([^/:*?<>|""]*)$", RegexOptions.Compiled);
 
@@ -135,7 +135,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             bool statusextension = true;
             bool pathExists = true;
 
-            int lastindex = logFilePath.LastIndexOf(STR_DOUBLE_SLASH);
+            int lastindex = logFilePath.LastIndexOf(STR_BACKSLASH);
             int lastpointindex = logFilePath.LastIndexOf(STR_FULL_STOP);
 
             if (-1 < lastindex)

@@ -18,12 +18,12 @@ public class MonitorConfigureMonitoringSettings : Form
     /// <summary>
     /// Records value to be display in the UI for buffer type: RecordSizeBuffer
     /// </summary>
-    private double m_RingBufferValue = 200;
+    private double m_RingBufferValue = DefaultRecordSizeValue;
 
     /// <summary>
     /// Sec value to be display in the UI for buffer type: TimeBuffer
     /// </summary>
-    private double m_TimeBufferValue = 20;
+    private double m_TimeBufferValue = DefaultTimeBufferValue;
 
     private const string m_Records = "Records";
     private const string m_Sec = "Seconds";
@@ -326,7 +326,7 @@ public class MonitorConfigureMonitoringSettings : Form
                 this.m_TimeBufferValue = this.m_MonitorConfigSettings.RingBufferTime;
             }
 
-            this.spinValue.Maximum = 9223372036854775807;
+            this.spinValue.Maximum = long.MaxValue;
             this.spinValue.Minimum = m_MinRecordSizeVal;
 
             this.toolTipRingBufferSettings.SetToolTip(this.spinValue, "Number of records shall be in the range of 10 to 9223372036854775807");
@@ -344,7 +344,7 @@ public class MonitorConfigureMonitoringSettings : Form
                 this.m_RingBufferValue = this.m_MonitorConfigSettings.RingBufferSize;
             }
 
-            this.spinValue.Maximum = 9223372036854775807;
+            this.spinValue.Maximum = long.MaxValue;
             this.spinValue.Minimum = MinTimeBufferValue;
 
             this.toolTipRingBufferSettings.SetToolTip(this.spinValue, "Number of seconds shall be in the range of 1 to 9223372036854775807");

@@ -322,8 +322,8 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 txtInterval.Enabled = false;
                 txtPasses.Enabled = false;
 
-                txtPasses.Text = Convert.ToString( 1, System.Globalization.NumberFormatInfo.InvariantInfo );;
-                txtInterval.Text = Convert.ToString( 1, System.Globalization.NumberFormatInfo.InvariantInfo );;
+                txtPasses.Text = Convert.ToString( 1, System.Globalization.NumberFormatInfo.InvariantInfo );
+                txtInterval.Text = Convert.ToString( 1, System.Globalization.NumberFormatInfo.InvariantInfo );
             }            
   
             chkBoxStartMonitoringOnRplyStart.Enabled = !MonitoringAnimationNotifications.m_bCANSyncWithGlobalTime;
@@ -404,7 +404,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
             {
                 m_ReplaySettings.RepeatType = m_InitialRepeatType;
                 if (m_dialogMode == DialogMode.Edit)
-                    ((m_ReplaySettings) as IReplayInternal).IsEditing = false;
+                    (m_ReplaySettings as IReplayInternal).IsEditing = false;
             }
 
             base.OnFormClosed( e );
@@ -433,13 +433,13 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                 //Set the Replay settings
                 SetSettings();
 
-                ((IBnReplay)m_ReplaySettings).Active = chkActivate.Checked;
+                m_ReplaySettings.Active = chkActivate.Checked;
             }
             finally
             {
                 // exiting Edit Mode
                 if (m_dialogMode == DialogMode.Edit)
-                    ((m_ReplaySettings) as IReplayInternal).IsEditing = false;
+                    (m_ReplaySettings as IReplayInternal).IsEditing = false;
 
                 Cursor = prevCursor;
             }
@@ -588,7 +588,7 @@ namespace torneTec.BusNavigator.BusContextMenuProvider
                         || IsValueZeroOrLess( txtInterval.Text.Trim() ) 
                         || !IsDoubleValueInRange( txtInterval.Text.Trim() ) )
                     {
-                        ErrorHandler.ShowError( (int)BusContextMenuErrorCodes.ErrorInvalidReplayPassValueSpecified, DialogFormat.MessageBoxOkCancel, new string[] { ((IBnReplay)m_ReplaySettings as IReplayInternal).Name } );
+                        ErrorHandler.ShowError( (int)BusContextMenuErrorCodes.ErrorInvalidReplayPassValueSpecified, DialogFormat.MessageBoxOkCancel, new string[] { (m_ReplaySettings as IReplayInternal).Name } );
                         SetFocus( txtInterval );
                         return false;
                     }
